@@ -1,0 +1,38 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace MIMENIX.Database.EntityFramework
+{
+    /// <summary>
+    /// Represents the base class for violations of database constraints.
+    /// </summary>
+    [Serializable]
+    public class DatabaseConstraintException : DatabaseException
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DatabaseConstraintException"/> class.
+        /// </summary>
+        public DatabaseConstraintException() : base() { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DatabaseConstraintException"/> class with a specified error message.
+        /// </summary>
+        /// <param name="p_strMessage">The p_str message.</param>
+        public DatabaseConstraintException(string p_strMessage) : base(p_strMessage) { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DatabaseConstraintException"/> class with a specified error message
+        /// and a reference to the inner exception that is the cause of this exception.
+        /// </summary>
+        /// <param name="p_strMessage">The p_str message.</param>
+        /// <param name="p_oInnerException">The p_o inner exception.</param>
+        public DatabaseConstraintException(string p_strMessage, Exception p_oInnerException) : base(p_strMessage, p_oInnerException) { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DatabaseConstraintException" /> class with serialized data.
+        /// </summary>
+        /// <param name="p_oInfo">The <see cref="SerializationInfo" /> that holds the serialized object data about the exception being thrown.</param>
+        /// <param name="p_oContext">The <see cref="StreamingContext" /> that contains contextual information about the source or destination.</param>
+        protected DatabaseConstraintException(SerializationInfo p_oInfo, StreamingContext p_oContext) : base(p_oInfo, p_oContext) { }
+    }
+}
