@@ -53,7 +53,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
             ResetEpidSoftCommand = new RelayCommand(() => OnResetAction(TrackItApplication.EpidSoft), CanReset);
             ResetIsoCheckEpidCommand = new RelayCommand(() => OnResetAction(TrackItApplication.IsoCheckEpid), CanReset);
             ResetMultiCheckCommand = new RelayCommand(() => OnResetAction(TrackItApplication.MultiCheck), CanReset);
-            ResetNomexCommand = new RelayCommand(() => OnResetAction(TrackItApplication.NOMEX), CanReset);
+            ResetNomexCommand = new RelayCommand(() => OnResetAction(TrackItApplication.Nomex), CanReset);
             ResetPqaSoftCommand = new RelayCommand(() => OnResetAction(TrackItApplication.PQASoft), CanReset);
             ResetQuickCheckCommand = new RelayCommand(() => OnResetAction(TrackItApplication.QuickCheck), CanReset);
             ResetVeriSoftCommand = new RelayCommand(() => OnResetAction(TrackItApplication.VeriSoft), CanReset);
