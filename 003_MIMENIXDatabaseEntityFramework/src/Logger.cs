@@ -6,7 +6,7 @@ using log4net;
 
 using System.Reflection;
 
-namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary
+namespace MIMENIX.Database.EntityFramework
 {
    [ExcludeFromCodeCoverage]
    internal sealed class Logger

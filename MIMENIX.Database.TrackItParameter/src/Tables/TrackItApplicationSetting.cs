@@ -1,0 +1,26 @@
+using MIMENIX.Database.EntityFramework;
+
+namespace MIMENIX.Database.TrackItParameter.Tables
+{
+    /// <summary>
+    /// How one application treats one parameter: IsShow offers it in the export dialog, and
+    /// IsDefault is what IsShow returns to when the application's settings are reset.
+    /// </summary>
+    public class TrackItApplicationSetting : ValidatableEntity
+    {
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The number of the application's TrackItApplication member.
+        /// </summary>
+        public long ApplicationId { get; set; }
+
+        public bool IsShow { get; set; }
+
+        public bool IsDefault { get; set; }
+
+        public long? TrackItParameterId { get; set; }
+
+        public virtual TrackItParameter TrackItParameter { get; set; }
+    }
+}
