@@ -294,11 +294,10 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
           l_oNewTrackItParameter.ToolTipValues = l_oToolTipValuesList;
           if (l_oValuesList.Count == l_oMeasurements.Count)
           {
-            // When every measurement has the value, it counts as multiple only when the values
-            // repeat and more than one distinct value exists. For example, values A, A, B give 2
-            // distinct out of 3, so the result is multiple, while A, B give 2 out of 2, so it is
-            // not.
-            l_oNewTrackItParameter.IsMultiple = (l_oToolTipValuesList.Count < l_oValuesList.Count) && l_oToolTipValuesList.Count>1;
+            // When every measurement has the value, it counts as multiple when more than one
+            // distinct value exists. For example, values A, A give one value, while A, B and
+            // A, A, B are multiple.
+            l_oNewTrackItParameter.IsMultiple = l_oToolTipValuesList.Count > 1;
           }
           else
           {
