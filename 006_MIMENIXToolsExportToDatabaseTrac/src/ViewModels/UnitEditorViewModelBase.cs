@@ -120,10 +120,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
                 Message = p_oException.Message,
                 StackTrace = p_oException.StackTrace
             };
-            var request = new WindowRequest(oMsgBox);
-            // This only publishes the request. The error window appears only if a recipient has
-            // registered for WindowRequest, and with no recipient the error is not shown.
-            Messenger.Default.Send(request);
+            // The unit editor shows every ExceptionMessageBox it receives.
+            Messenger.Default.Send(oMsgBox);
         }
 
         #endregion

@@ -6,10 +6,11 @@ using System.Windows.Markup;
 
 using GalaSoft.MvvmLight.Messaging;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using MIMENIX.Components.Wpf.Constants;
 using MIMENIX.Components.Wpf.Messenger;
+using MIMENIX.Tools.ExportToDatabase.Common;
 using MIMENIX.Tools.ExportToDatabase.Converter.Interface;
 using MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels;
 

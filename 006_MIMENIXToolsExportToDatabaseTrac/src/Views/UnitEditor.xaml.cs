@@ -106,6 +106,12 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Views
          Dispose(true);
       }
 
+      private void Button_Close_Click(object p_oSender, RoutedEventArgs p_oEventArgs)
+      {
+         // Click comes before the button's command, so the window closes once the command has run.
+         Dispatcher.BeginInvoke(new Action(Close));
+      }
+
       private void UnitsView_Closing(object p_oSender, CancelEventArgs p_oEventArgs)
       {
          if (this.m_oViewModel?.TrackItUnits != null)
