@@ -41,7 +41,6 @@ namespace MIMENIX.Device.DetectorArray
             {
                 case mimenixDetector.mimenixDetector_729: return mimenixDetectorKey.MimenixDetectorKey_729;
                 case mimenixDetector.mimenix_LA48: return mimenixDetectorKey.LA48;
-                case mimenixDetector.mimenixDetector_Chamber: return mimenixDetectorKey.Chamber;
                 default: return mimenixDetectorKey.Unknown;
             }
         }
@@ -62,7 +61,6 @@ namespace MIMENIX.Device.DetectorArray
             switch (p_eElectrometer)
             {
                 case mimenixElectrometer.mimenixElectrometer_Internal: return mimenixDetectorElectrometer.Internal;
-                case mimenixElectrometer.mimenixElectrometer_External: return mimenixDetectorElectrometer.External;
                 default: return mimenixDetectorElectrometer.None;
             }
         }

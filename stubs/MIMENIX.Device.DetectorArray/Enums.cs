@@ -21,7 +21,6 @@ namespace MIMENIX.Device.DetectorArray
         Unknown = 0,
         MimenixDetectorKey_729 = 1,
         LA48 = 2,
-        Chamber = 3,
     }
 
     public enum mimenixDetectorMeasMode
@@ -78,15 +77,12 @@ namespace MIMENIX.Device.DetectorArray
     public enum mimenixLA48Orientation
     {
         eUndefined = 0,
-        eHorizontal = 1,
-        eVertical = 2,
     }
 
     public enum mimenixDetectorElectrometer
     {
         None = 0,
         Internal = 1,
-        External = 2,
     }
 
     public enum mimenixDetectorInclinometer
@@ -98,6 +94,5 @@ namespace MIMENIX.Device.DetectorArray
     public enum mimenixDetectorProfilesType
     {
         Frames = 0,
-        Cumulated = 1,
     }
 }

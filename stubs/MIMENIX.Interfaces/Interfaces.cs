@@ -7,7 +7,6 @@ namespace MIMENIX.Interfaces
 {
     public enum ConstructMode
     {
-        mimenixConstructDefault = 0,
         mimenixConstructCopy = 1,
     }
 

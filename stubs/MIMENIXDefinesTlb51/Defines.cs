@@ -8,13 +8,11 @@ namespace MIMENIXDefinesTlb51
     {
         mimenixModality_Unknown = 0,
         mimenixModality_Photons = 1,
-        mimenixModality_Electrons = 2,
     }
 
     public enum mimenixFilter
     {
         mimenixFilter_None = 0,
-        mimenixFilter_Wedge = 1,
     }
 
     public enum mimenixDetector
@@ -22,7 +20,6 @@ namespace MIMENIXDefinesTlb51
         mimenixDetector_Unknown = 0,
         mimenixDetector_729 = 1,
         mimenix_LA48 = 2,
-        mimenixDetector_Chamber = 3,
     }
 
     public enum mimenixMeasUnit
@@ -73,7 +70,6 @@ namespace MIMENIXDefinesTlb51
 
     public enum mimenixCorrections : short
     {
-        mimenixCorrections_None = 0,
         mimenixCorrections_CROSS = 1,
         mimenixCorrections_RTP = 2,
         mimenixCorrections_DENS = 3,
@@ -94,19 +90,16 @@ namespace MIMENIXDefinesTlb51
     public enum mimenixGantryRotation
     {
         mimenixGantryRotation_CW = 0,
-        mimenixGantryRotation_CCW = 1,
     }
 
     public enum mimenixGantryUpRightPosition
     {
         mimenixGantryUpRightPosition_Up = 0,
-        mimenixGantryUpRightPosition_Down = 1,
     }
 
     public enum mimenixScanDevice
     {
         mimenixScanDevice_None = 0,
-        mimenixScanDevice_Array = 1,
         mimenixScanDevice_Demo = 2,
     }
 
@@ -122,7 +115,6 @@ namespace MIMENIXDefinesTlb51
     {
         mimenixElectrometer_None = 0,
         mimenixElectrometer_Internal = 1,
-        mimenixElectrometer_External = 2,
     }
 
     /// <summary>

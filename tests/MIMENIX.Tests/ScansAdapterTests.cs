@@ -168,7 +168,7 @@ END_SCAN
         {
             var l_oScan = ScansHelper.LoadScans(Write(PROFILE)).Item(0);
             l_oScan.Correction = new short[0];
-            var l_oCorrections = new Corrections2(ConstructMode.mimenixConstructDefault);
+            var l_oCorrections = new Corrections2(ConstructMode.mimenixConstructCopy);
             l_oCorrections.Flags.AddRange(new[] { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS });
             l_oCorrections.SetPressure(1013);
             l_oCorrections.SetTemperature(22);
@@ -186,7 +186,7 @@ END_SCAN
             Assert.Equal((1f, 1.03f), (l_oLa48.CorrectionFactor, l_oLa48.CrossCalibration));
             Assert.Equal(new short[] { 1, 4, 1, 3, 4, 5 }, (short[])l_oLa48.Correction);
 
-            var l_oLoaded = new Corrections2(ConstructMode.mimenixConstructDefault);
+            var l_oLoaded = new Corrections2(ConstructMode.mimenixConstructCopy);
             CorrectionsHelper.Load(l_oLoaded, l_oScan);
             Assert.Equal(new List<mimenixCorrections> { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS, mimenixCorrections.mimenixCorrections_FACTOR, mimenixCorrections.mimenixCorrections_ENERGY }, l_oLoaded.Flags);
             Assert.Equal((1013f, 1.1f, 1.05f), (l_oLoaded.Pressure, l_oLoaded.KUser, l_oLoaded.Energy));
