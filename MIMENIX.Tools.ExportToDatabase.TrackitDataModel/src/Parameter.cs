@@ -56,9 +56,12 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackitDataModel
         public byte[] Data { get; }
     }
 
-    public class TreatmentUnit
+    /// <summary>
+    /// A named entry of an export, such as its treatment unit.
+    /// </summary>
+    public abstract class NamedEntry
     {
-        public TreatmentUnit(string p_strName)
+        protected NamedEntry(string p_strName)
         {
             Name = p_strName;
         }
@@ -67,26 +70,25 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackitDataModel
         public string Name { get; set; }
     }
 
-    public class MeasuringEquipment
+    public class TreatmentUnit : NamedEntry
     {
-        public MeasuringEquipment(string p_strName)
+        public TreatmentUnit(string p_strName) : base(p_strName)
         {
-            Name = p_strName;
         }
-
-        public int Id { get; set; }
-        public string Name { get; set; }
     }
 
-    public class MeasuringSoftware
+    public class MeasuringEquipment : NamedEntry
     {
-        public MeasuringSoftware(string p_strName)
+        public MeasuringEquipment(string p_strName) : base(p_strName)
         {
-            Name = p_strName;
         }
+    }
 
-        public int Id { get; set; }
-        public string Name { get; set; }
+    public class MeasuringSoftware : NamedEntry
+    {
+        public MeasuringSoftware(string p_strName) : base(p_strName)
+        {
+        }
     }
 
     /// <summary>
