@@ -26,7 +26,6 @@ namespace MIMENIX.Device.DetectorArray
     public interface IProfileData
     {
         mimenixDetectorProfileDirections Direction { get; }
-        float Offset { get; }
         IList<IPointData> Points { get; }
     }
 
@@ -38,12 +37,6 @@ namespace MIMENIX.Device.DetectorArray
     public interface IStreamData : IEnumerable<float>
     {
         float[] GetValues();
-        IDataInfo GetDataInfo(int p_iDataIndex);
-        int[] GetChamberNumbers();
-        mimenixDetectorKey DetectorKey { get; }
-        mimenixDetectorMeasMode MeasMode { get; }
-        mimenixDetectorUnit Unit { get; }
-        mimenixDetectorDataTypes DataType { get; }
     }
 
     public interface IDetectorArrayData
@@ -114,9 +107,9 @@ namespace MIMENIX.Device.DetectorArray
         {
             var l_oStreams = new List<StreamData>();
             if (p_afDoseData != null)
-                l_oStreams.Add(new StreamData(p_afDoseData, p_eDetectorKey, p_eMeasMode, mimenixDetectorDataTypes.mimenixDetectorData_Dose));
+                l_oStreams.Add(new StreamData(p_afDoseData, mimenixDetectorDataTypes.mimenixDetectorData_Dose));
             if (p_afRateData != null)
-                l_oStreams.Add(new StreamData(p_afRateData, p_eDetectorKey, p_eMeasMode, mimenixDetectorDataTypes.mimenixDetectorData_DoseRate));
+                l_oStreams.Add(new StreamData(p_afRateData, mimenixDetectorDataTypes.mimenixDetectorData_DoseRate));
             return new DetectorArrayData { Streams = l_oStreams, Inclinometer = p_eInclinometer, Electrometer = p_eElectrometer };
         }
 
@@ -145,21 +138,14 @@ namespace MIMENIX.Device.DetectorArray
         {
             private readonly float[] m_afValues;
 
-            public StreamData(float[] p_afValues, mimenixDetectorKey p_eDetectorKey, mimenixDetectorMeasMode p_eMeasMode, mimenixDetectorDataTypes p_eDataType)
+            public StreamData(float[] p_afValues, mimenixDetectorDataTypes p_eDataType)
             {
                 m_afValues = p_afValues;
-                DetectorKey = p_eDetectorKey;
-                MeasMode = p_eMeasMode;
                 DataType = p_eDataType;
             }
 
-            public mimenixDetectorKey DetectorKey { get; }
-            public mimenixDetectorMeasMode MeasMode { get; }
-            public mimenixDetectorUnit Unit => mimenixDetectorUnit.mimenixDetectorUnit_DEFAULT;
             public mimenixDetectorDataTypes DataType { get; }
             public float[] GetValues() => m_afValues;
-            public IDataInfo GetDataInfo(int p_iDataIndex) => throw new NotSupportedException();
-            public int[] GetChamberNumbers() => Enumerable.Range(1, m_afValues.Length).ToArray();
             public IEnumerator<float> GetEnumerator() => ((IEnumerable<float>)m_afValues).GetEnumerator();
             IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
