@@ -168,25 +168,18 @@ namespace MIMENIX.Device.DetectorArray.Mutable
 
 namespace MIMENIX.Device.DetectorArray.Mutable.Profile
 {
+    /// <summary>
+    /// A profile of points; of the settings it is made with, the direction is kept.
+    /// </summary>
     public class ProfileData : IProfileData
     {
         public ProfileData(mimenixDetectorKey p_eDetectorKey, mimenixDetectorMeasMode p_eMeasMode, mimenixDetectorMeasPreset p_eMeasPreset,
             mimenixDetectorDataTypes p_eDataType, mimenixDetectorProfileDirections p_eDirection, float p_fOffset)
         {
-            DetectorKey = p_eDetectorKey;
-            MeasMode = p_eMeasMode;
-            MeasPreset = p_eMeasPreset;
-            DataType = p_eDataType;
             Direction = p_eDirection;
-            Offset = p_fOffset;
         }
 
-        public mimenixDetectorKey DetectorKey { get; }
-        public mimenixDetectorMeasMode MeasMode { get; }
-        public mimenixDetectorMeasPreset MeasPreset { get; }
-        public mimenixDetectorDataTypes DataType { get; }
         public mimenixDetectorProfileDirections Direction { get; }
-        public float Offset { get; }
         public IList<IPointData> Points { get; } = new List<IPointData>();
 
         public void AddPoint(IPointData p_oPoint) => Points.Add(p_oPoint);
