@@ -247,7 +247,7 @@ namespace MIMENIX.Database.EntityFramework
                 {
                     var error = new ValidationError()
                     {
-                        Table = entityResult.Entry.Entity.GetType().Name,
+                        Table = System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(entityResult.Entry.Entity.GetType()).Name,
                         Column = propertyResult.PropertyName,
                         Error = propertyResult.ErrorMessage,
                         Value = entityResult.Entry.CurrentValues[propertyResult.PropertyName]

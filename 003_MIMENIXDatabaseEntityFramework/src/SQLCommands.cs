@@ -13,9 +13,11 @@ namespace MIMENIX.Database.EntityFramework
 
         private readonly Dictionary<SQLCommandKey, string> m_oCommands = new Dictionary<SQLCommandKey, string>
         {
-            // VACUUM is refused inside a transaction; an incremental vacuum frees the unused pages
-            // of a database created with auto_vacuum = INCREMENTAL and does nothing otherwise.
-            { SQLCommandKey.ShrinkDatabase, "PRAGMA incremental_vacuum;" },
+            // VACUUM is refused inside a transaction, and an incremental vacuum frees only one page
+            // per step. This switches a database created with auto-vacuum to full auto-vacuum, so
+            // the commit of this transaction, and every later one, gives all free pages back; a
+            // database created without auto-vacuum is left as it is.
+            { SQLCommandKey.ShrinkDatabase, "PRAGMA auto_vacuum = FULL;" },
         };
 
         public static SQLCommands Instance => msro_oLazyInitializer.Value;

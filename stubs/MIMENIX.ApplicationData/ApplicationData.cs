@@ -13,7 +13,6 @@ namespace MIMENIX.ApplicationData
     public enum eConfigurationSection
     {
         iApplication,
-        iUser,
     }
 
     public interface IPTWConfiguration

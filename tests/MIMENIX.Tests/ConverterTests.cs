@@ -27,6 +27,13 @@ namespace MIMENIX.Tests
             l_oConfiguration.SetRadiationUnit("MultiCheck", "Linac 3");
             Configuration.Save(l_oConfiguration);
 
+            // A second application domain stands for a new process: it sees only what reached the file.
+            var l_oDomain = AppDomain.CreateDomain("NewProcess", null, AppDomain.CurrentDomain.SetupInformation);
+            l_oDomain.SetData("Parameter", l_strParameter);
+            l_oDomain.DoCallBack(LoadInThisDomain);
+            Assert.Equal("6 MV 812", l_oDomain.GetData("Loaded"));
+            AppDomain.Unload(l_oDomain);
+
             var l_oLoaded = Configuration.Load();
             Assert.Equal("de", l_oLoaded.Language);
             Assert.Equal(812, l_oLoaded.WindowWidth);
@@ -94,6 +101,12 @@ namespace MIMENIX.Tests
             l_oMeasurement.Statistic = new Statistic { ProtocolName = "P1" };
             Assert.True(l_oMeasurement.CalculateHashCode());
             Assert.Equal(Md5("2024-01-02 03:04_MultiCheck_P1_" + l_strProfiles), l_oMeasurement.Guid);
+        }
+
+        private static void LoadInThisDomain()
+        {
+            var l_oLoaded = Configuration.Load();
+            AppDomain.CurrentDomain.SetData("Loaded", l_oLoaded.GetPublishValue("MultiCheck", (string)AppDomain.CurrentDomain.GetData("Parameter")) + " " + l_oLoaded.WindowWidth);
         }
 
         private static string Md5(string p_strText)

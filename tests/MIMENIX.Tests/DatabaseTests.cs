@@ -51,7 +51,7 @@ namespace MIMENIX.Tests
 
             using (var l_oContext = Open())
             {
-                l_oContext.TrackItParameters.Add(new TrackItParameter { Name = "Bad", Precision = 11 });
+                l_oContext.TrackItParameters.First(p => p.Name == "Energy").Precision = 11;
                 var l_oError = Assert.Throws<DatabaseValidationException>(() => l_oContext.SaveChanges()).Violations.Single();
                 Assert.Equal(("TrackItParameter", "Precision", 0, 10), (l_oError.Table, l_oError.Column, l_oError.Minimum, l_oError.Maximum));
             }
@@ -77,7 +77,10 @@ namespace MIMENIX.Tests
         {
             using (var l_oContext = Open())
             {
+                l_oContext.Database.ExecuteSqlCommand("CREATE TABLE Filler (Data BLOB); INSERT INTO Filler VALUES (zeroblob(200000)); DROP TABLE Filler;");
+                Assert.True(l_oContext.Database.SqlQuery<long>("PRAGMA freelist_count;").Single() > 1);
                 Assert.True(l_oContext.ExecuteSqlCommand(SQLCommandKey.ShrinkDatabase));
+                Assert.Equal(0, l_oContext.Database.SqlQuery<long>("PRAGMA freelist_count;").Single());
                 Assert.False(l_oContext.ExecuteSqlCommand(SQLCommandKey.Update));
             }
         }
