@@ -6,6 +6,7 @@ using MIMENIXScansLib59;
 using System.Collections.Generic;
 using MIMENIX.Framework;
 using System;
+using System.Linq;
 #endregion
 
 namespace MIMENIX.Scans.Adapter
@@ -24,8 +25,8 @@ namespace MIMENIX.Scans.Adapter
             }
 
             List<mimenixCorrections> oFlags = p_oCorrections2.Flags;
-            // New flags are appended to the scan's existing correction list, so a flag already
-            // present there can appear twice.
+            // New flags are appended to the scan's existing correction list; each one is stored
+            // once.
             List<short> oCorrections = new List<short>((short[]) p_cScan.Correction);
 
             // Cross-calibration takes precedence: when it is set, air density values and the RTP
@@ -76,19 +77,17 @@ namespace MIMENIX.Scans.Adapter
                 p_cScan.EnergyCorrectionFactor = p_oCorrections2.Energy;
             }
             
-            // The array is stored here; flags appended by the loop below reach only the local
-            // list, not the scan.
-            p_cScan.Correction = oCorrections.ToArray();
-
             //Append the others
             foreach (var oCorrection in p_oCorrections2.Flags)
             {
-                if (!oCorrections.Contains((short) oCorrection))
+                if (!oCorrections.Contains((short) oCorrection) && !(oCorrection == mimenixCorrections.mimenixCorrections_RTP && oFlags.Contains(mimenixCorrections.mimenixCorrections_CROSS)))
                 {
                     oCorrections.Add((short) oCorrection);
                 }
 
             }
+
+            p_cScan.Correction = oCorrections.Distinct().ToArray();
         }
 
 

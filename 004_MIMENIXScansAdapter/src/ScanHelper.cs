@@ -80,11 +80,11 @@ namespace MIMENIX.Scans.Adapter
 		/// </summary>
 		public static eMeasModuleMeasMode GetMeasModuleMeasMode(string p_strTask, mimenixMeasUnit p_eMeasUnit)
 		{
-			var l_strTask = (p_strTask ?? string.Empty).ToUpperInvariant();
-			foreach (var l_eMode in new[] { eMeasModuleMeasMode.STARTUP, eMeasModuleMeasMode.ZERO, eMeasModuleMeasMode.DOSERATE, eMeasModuleMeasMode.DOSE })
+			string strTask = (p_strTask ?? string.Empty).ToUpperInvariant();
+			foreach (eMeasModuleMeasMode eMode in new[] { eMeasModuleMeasMode.STARTUP, eMeasModuleMeasMode.ZERO, eMeasModuleMeasMode.DOSERATE, eMeasModuleMeasMode.DOSE })
 			{
-				if (l_strTask.Contains(l_eMode.ToString()))
-					return l_eMode;
+				if (strTask.Contains(eMode.ToString()))
+					return eMode;
 			}
 			return eMeasModuleMeasMode.NONE;
 		}
@@ -95,32 +95,48 @@ namespace MIMENIX.Scans.Adapter
 		/// </summary>
 		public static float GetTimeFromGroupname(string p_strGroupname)
 		{
-			var l_oMatch = Regex.Match(p_strGroupname ?? string.Empty, @"(\d+(?:[.,]\d+)?)\s*s\b");
-			return l_oMatch.Success
-				? float.Parse(l_oMatch.Groups[1].Value.Replace(',', '.'), CultureInfo.InvariantCulture)
+			Match oMatch = Regex.Match(p_strGroupname ?? string.Empty, @"(\d+(?:[.,]\d+)?)\s*s\b");
+			return oMatch.Success
+				? float.Parse(oMatch.Groups[1].Value.Replace(',', '.'), CultureInfo.InvariantCulture)
 				: float.NaN;
 		}
 
-		public static float GetOffset(this IPTWScan p_oScan) => p_oScan.ScanOffset;
+		public static float GetOffset(this IPTWScan p_oScan)
+		{
+			return p_oScan.ScanOffset;
+		}
 
-		public static double GetScanDepthMm(this IPTWScan p_oScan) => p_oScan.ScanDepth;
+		public static double GetScanDepthMm(this IPTWScan p_oScan)
+		{
+			return p_oScan.ScanDepth;
+		}
 
-		public static bool GetIsRotationUnitUsed(this IPTWScan p_oScan) =>
-			p_oScan.Accessories.HasFlag(mimenixAccessories.mimenixAccessories_RotationUnit);
+		public static bool GetIsRotationUnitUsed(this IPTWScan p_oScan)
+		{
+			return p_oScan.Accessories.HasFlag(mimenixAccessories.mimenixAccessories_RotationUnit);
+		}
 
-		public static DataWasMeasWithInclinometer GetIsInclinometerUsed(this IPTWScan p_oScan) =>
-			p_oScan.Accessories.HasFlag(mimenixAccessories.mimenixAccessories_Inclinometer) ? DataWasMeasWithInclinometer.Yes : DataWasMeasWithInclinometer.No;
+		public static DataWasMeasWithInclinometer GetIsInclinometerUsed(this IPTWScan p_oScan)
+		{
+			return p_oScan.Accessories.HasFlag(mimenixAccessories.mimenixAccessories_Inclinometer) ? DataWasMeasWithInclinometer.Yes : DataWasMeasWithInclinometer.No;
+		}
 
-		public static bool GetIsRUCorrected(this IPTWScan p_oScan) =>
-			((short[])p_oScan.Correction).Contains((short)mimenixCorrections.mimenixCorrections_RU);
+		public static bool GetIsRUCorrected(this IPTWScan p_oScan)
+		{
+			return ((short[])p_oScan.Correction).Contains((short)mimenixCorrections.mimenixCorrections_RU);
+		}
 
-		public static bool GetIsLa48LinearityCorrected(this IPTWScan p_oScan) =>
-			((short[])p_oScan.Correction).Contains((short)mimenixCorrections.mimenixCorrections_LA48Linearity);
+		public static bool GetIsLa48LinearityCorrected(this IPTWScan p_oScan)
+		{
+			return ((short[])p_oScan.Correction).Contains((short)mimenixCorrections.mimenixCorrections_LA48Linearity);
+		}
 
 		/// <summary>
 		/// Measured per trigger pulse.
 		/// </summary>
-		public static bool GetIsTriggerMode(this IPTWScan p_oScan) =>
-			p_oScan.MeasUnit == mimenixMeasUnit.mimenixMeasUnitTriggers || p_oScan.MeasUnit == mimenixMeasUnit.mimenixMeasUnitPulses;
+		public static bool GetIsTriggerMode(this IPTWScan p_oScan)
+		{
+			return p_oScan.MeasUnit == mimenixMeasUnit.mimenixMeasUnitTriggers || p_oScan.MeasUnit == mimenixMeasUnit.mimenixMeasUnitPulses;
+		}
 	}
 }

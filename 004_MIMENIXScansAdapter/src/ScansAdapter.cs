@@ -217,17 +217,17 @@ namespace MIMENIX.Scans.Adapter
                         float[] aflDoseData = null;
                         float[] aflRateData = null;
 
-                        // Rate values fill the dose slot, and TIME or NORMMcGy values fill the
-                        // rate slot. For any other unit both slots stay null.
+                        // Rate values fill the rate slot, and TIME or NORMMcGy values fill the
+                        // dose slot. For any other unit both slots stay null.
                         switch(MeasUnit)
                         {
                             case mimenixDetectorUnit.Rate:
-                                aflDoseData = aflStreamData;
+                                aflRateData = aflStreamData;
                                 break;
 
                             case mimenixDetectorUnit.TIME:
                             case mimenixDetectorUnit.NORMMcGy:
-                                aflRateData = aflStreamData;
+                                aflDoseData = aflStreamData;
                                 break;
                         }
 

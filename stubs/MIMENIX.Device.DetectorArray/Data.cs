@@ -124,7 +124,7 @@ namespace MIMENIX.Device.DetectorArray
             public bool IsMatrixDataAvailable => false;
 
             public IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, float p_fOffset) =>
-                Profiles.FirstOrDefault(p => p.Direction == p_eProfileType) ?? (Movie?.Profiles ?? Profiles).FirstOrDefault();
+                (Movie?.Profiles ?? Profiles).FirstOrDefault(p => p.Direction == p_eProfileType);
 
             public IStreamData GetStreamData() => Streams.FirstOrDefault();
             public IStreamData GetStreamData(mimenixDetectorDataTypes p_eDoseType) => Streams.FirstOrDefault(s => s.DataType == p_eDoseType);

@@ -41,16 +41,16 @@ namespace MIMENIXDefinesTlb51
         mimenixMeasUnitTriggers,
         mimenixMeasUnitGomG,
         mimenixMeasUnit_C,
-        mimenixMeasUnit_Nc,
         mimenixMeasUnit_Rd,
         mimenixMeasUnit_MeasValue,
         mimenixMeasUnit_Ak,
         mimenixMeasUnit_Activity,
-        mimenixMeasUnit_GyPerSecond,
         mimenixMeasUnit_PSU,
         mimenixMeasUnit_SuperSkinType,
         mimenixMeasUnit_pC_s,
         mimenixMeasUnit_MU,
+        mimenixMeasUnit_Nc = mimenix_nC,
+        mimenixMeasUnit_GyPerSecond = mimenix_Gyps,
     }
 
     public enum mimenixMeasMode

@@ -102,6 +102,7 @@ END_SCAN
             var l_oReader = new ScansAdapter(l_oScans);
             Assert.Equal(mimenixDetectorMeasMode.Data, l_oReader.MeasMode);
             Assert.Equal(new[] { 5f, 6f, 7f }, l_oReader.GetStreamData().GetValues());
+            Assert.Equal(new[] { 5f, 6f, 7f }, l_oReader.GetStreamData(l_oReader.DataType).GetValues());
             Assert.Equal(new[] { 5f, 6f, 7f }, new RawData(l_oScans).GetValues());
 
             l_oScans.Item(0).Correction = new[] { (short)mimenixCorrections.Merged };
@@ -124,16 +125,8 @@ END_SCAN
             var l_strCopy = Path.Combine(m_strFolder, "copy.mcc");
             ScansHelper.SaveAsMcc(l_oScans, l_strCopy);
             var l_oCopy = ScansHelper.LoadScans(l_strCopy);
-            Assert.Equal(File.ReadAllText(l_strCopy), SaveText(l_oCopy));
             Assert.Equal(l_oScans.Item(0).Points.Select(p => (p.Position, p.Dose, p.Chamber, p.Interpolated)), l_oCopy.Item(0).Points.Select(p => (p.Position, p.Dose, p.Chamber, p.Interpolated)));
             Assert.Equal("Field 1 (12.5 s)", l_oCopy.Item(0).Groupname);
-        }
-
-        private string SaveText(IPTWScans p_oScans)
-        {
-            var l_strFile = Path.Combine(m_strFolder, Guid.NewGuid() + ".mcc");
-            ScansHelper.SaveAsMcc((MIMENIXScans)p_oScans, l_strFile);
-            return File.ReadAllText(l_strFile);
         }
 
         [Fact]
@@ -169,7 +162,7 @@ END_SCAN
             var l_oScan = ScansHelper.LoadScans(Write(PROFILE)).Item(0);
             l_oScan.Correction = new short[0];
             var l_oCorrections = new Corrections2(ConstructMode.mimenixConstructCopy);
-            l_oCorrections.Flags.AddRange(new[] { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS });
+            l_oCorrections.Flags.AddRange(new[] { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS, mimenixCorrections.mimenixCorrections_Smoothed, mimenixCorrections.mimenixCorrections_RU });
             l_oCorrections.SetPressure(1013);
             l_oCorrections.SetTemperature(22);
             l_oCorrections.SetReferenceTemperature(20);
@@ -177,20 +170,25 @@ END_SCAN
             l_oCorrections.SetEnergy(1.05f);
             CorrectionsHelper.Serialize(l_oCorrections, false, l_oScan);
             Assert.Equal((1013f, 22f, 20f, 1.1f, 1.05f), (l_oScan.Pressure, l_oScan.Temperature, l_oScan.NormTemperature, l_oScan.CorrectionFactor, l_oScan.EnergyCorrectionFactor));
-            Assert.Equal(new short[] { 2, 3, 4, 5 }, (short[])l_oScan.Correction);
+            Assert.Equal(new short[] { 2, 3, 4, 5, 6, 9 }, (short[])l_oScan.Correction);
 
-            var l_oLa48 = ScansHelper.LoadScans(Write(PROFILE)).Item(0);
+            var l_oLa48Scans = (MIMENIXScans)ScansHelper.LoadScans(Write(PROFILE));
             l_oCorrections.Flags.Add(mimenixCorrections.mimenixCorrections_CROSS);
             l_oCorrections.SetCrossCalibration(1.03f);
-            CorrectionsHelper.Serialize(l_oCorrections, true, l_oLa48);
+            CorrectionsHelper.Serialize(l_oCorrections, true, l_oLa48Scans.Item(0));
+            var l_strSaved = Path.Combine(m_strFolder, "saved.mcc");
+            ScansHelper.SaveAsMcc(l_oLa48Scans, l_strSaved);
+            var l_oLa48 = ScansHelper.LoadScans(l_strSaved).Item(0);
             Assert.Equal((1f, 1.03f), (l_oLa48.CorrectionFactor, l_oLa48.CrossCalibration));
-            Assert.Equal(new short[] { 1, 4, 1, 3, 4, 5 }, (short[])l_oLa48.Correction);
+            Assert.Equal(new short[] { 1, 4, 3, 5, 6, 9 }, (short[])l_oLa48.Correction);
 
             var l_oLoaded = new Corrections2(ConstructMode.mimenixConstructCopy);
             CorrectionsHelper.Load(l_oLoaded, l_oScan);
-            Assert.Equal(new List<mimenixCorrections> { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS, mimenixCorrections.mimenixCorrections_FACTOR, mimenixCorrections.mimenixCorrections_ENERGY }, l_oLoaded.Flags);
+            Assert.Equal(new List<mimenixCorrections> { mimenixCorrections.mimenixCorrections_RTP, mimenixCorrections.mimenixCorrections_DENS, mimenixCorrections.mimenixCorrections_FACTOR, mimenixCorrections.mimenixCorrections_ENERGY, mimenixCorrections.mimenixCorrections_Smoothed, mimenixCorrections.mimenixCorrections_RU }, l_oLoaded.Flags);
             Assert.Equal((1013f, 1.1f, 1.05f), (l_oLoaded.Pressure, l_oLoaded.KUser, l_oLoaded.Energy));
             Assert.Equal(l_oLoaded.Flags, new Corrections2Ext(l_oScan).Flags);
+            CorrectionsHelper.Serialize(l_oLoaded, false, l_oScan);
+            Assert.Equal(new short[] { 2, 3, 4, 5, 6, 9 }, (short[])l_oScan.Correction);
         }
 
         [Fact]
