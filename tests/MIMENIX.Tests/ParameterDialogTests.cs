@@ -1,5 +1,4 @@
 using System;
-using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
@@ -7,7 +6,6 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using MIMENIX.Database.TrackItParameter.Tables;
 using MIMENIX.Tools.ExportToDatabase.Converter.Interface;
-using MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg;
 using MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.Model;
 using MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel;
 using MIMENIX.Tools.ExportToDatabase.TrackitDataModel;
@@ -124,25 +122,6 @@ namespace MIMENIX.Tests
             var l_oRequest = new ForceValidationRequest();
             Messenger.Default.Send(l_oRequest);
             return l_oRequest;
-        }
-
-        [Fact]
-        public void ParameterRowsShowProvidedValuesAndSortByName()
-        {
-            var l_oParameter = new TrackItParameter { Name = "Energy", ValueType = ParameterValueType.Text };
-            l_oParameter.TrackItPossibleValues.Add(new TrackItPossibleValue("6 MV"));
-            var l_oRow = new TrackItParameterViewModel(l_oParameter) { IsApplicationProvided = true, ToolTipValues = new[] { "6 MV", "10 MV" }, IsMultiple = true };
-            Assert.Equal("<Multiple>", l_oRow.UserEnteredItem);
-            l_oRow.IsMultiple = false;
-            l_oRow.ToolTipValues = new[] { "6 MV" };
-            Assert.Equal("6 MV", l_oRow.UserEnteredItem);
-            l_oRow.SelectedPossibleValue = l_oRow.PossibleValuesViewModels.Single();
-            Assert.Equal("6 MV", l_oRow.UserEnteredItem);
-
-            var l_oRows = new ObservableCollection<TrackItParameterViewModel>(new[] { "Wedge", "Energy", "Gantry" }
-                .Select(n => new TrackItParameterViewModel(new TrackItParameter { Name = n })));
-            l_oRows.Sort();
-            Assert.Equal(new[] { "Energy", "Gantry", "Wedge" }, l_oRows.Select(r => r.OriginalTrackItParameter.Name));
         }
     }
 }

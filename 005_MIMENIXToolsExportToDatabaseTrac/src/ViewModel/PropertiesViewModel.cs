@@ -15,14 +15,49 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
     /// </summary>
     public class PropertiesViewModel : ViewModelBase
     {
+        #region fields
+
+        /// <summary>
+        /// The data service of the dialog.
+        /// </summary>
         private readonly ParameterModelDataService m_oDataService;
+
+        /// <summary>
+        /// The settings the entered items are kept in.
+        /// </summary>
         private readonly Configuration m_oConfiguration = Configuration.Load();
+
+        /// <summary>
+        /// The entered radiation unit.
+        /// </summary>
         private string m_strUserEnteredItemRadiationUnit;
+
+        /// <summary>
+        /// The entered measuring equipment.
+        /// </summary>
         private string m_strUserEnteredItemMeasuringEquipment;
+
+        /// <summary>
+        /// The entered measuring software.
+        /// </summary>
         private string m_strUserEnteredItemMeasuringSoftware;
+
+        /// <summary>
+        /// Whether the measuring equipment is exported.
+        /// </summary>
         private bool m_bIsPublishMeasuringEquipment;
+
+        /// <summary>
+        /// Whether the measuring software is exported.
+        /// </summary>
         private bool m_bIsPublishMeasuringSoftware;
 
+        #endregion
+        #region constructor/destructor
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PropertiesViewModel"/> class.
+        /// </summary>
+        /// <param name="p_oDataService">The data service of the dialog.</param>
         public PropertiesViewModel(ParameterModelDataService p_oDataService)
         {
             m_oDataService = p_oDataService;
@@ -30,51 +65,103 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
             MessengerInstance.Register<ForceValidationRequest>(this, r =>
                 r.RadiationUnit = !IsEditModeRadiationUnit || !string.IsNullOrWhiteSpace(UserEnteredItemRadiationUnit));
         }
+        #endregion
 
+        #region properties
+
+        #region public
+        /// <summary>
+        /// Gets the radiation units the measurements carry.
+        /// </summary>
         public ObservableCollection<TreatmentUnit> RadiationUnits { get; } = new ObservableCollection<TreatmentUnit>();
 
+        /// <summary>
+        /// Gets the measuring equipment the measurements carry.
+        /// </summary>
         public ObservableCollection<MeasuringEquipment> MeasuringEquipment { get; } = new ObservableCollection<MeasuringEquipment>();
 
+        /// <summary>
+        /// Gets the measuring software the measurements carry.
+        /// </summary>
         public ObservableCollection<MeasuringSoftware> MeasuringSoftware { get; } = new ObservableCollection<MeasuringSoftware>();
 
+        /// <summary>
+        /// Gets a value indicating whether the radiation unit is entered by the user.
+        /// </summary>
         public bool IsEditModeRadiationUnit { get; private set; }
 
+        /// <summary>
+        /// Gets a value indicating whether the measuring equipment is entered by the user.
+        /// </summary>
         public bool IsEditModeMeasuringEquipment { get; private set; }
 
+        /// <summary>
+        /// Gets a value indicating whether the measuring software is entered by the user.
+        /// </summary>
         public bool IsEditModeMeasuringSoftware { get; private set; }
 
+        /// <summary>
+        /// Gets or sets the radiation unit as shown or entered.
+        /// </summary>
         public string UserEnteredItemRadiationUnit
         {
             get => m_strUserEnteredItemRadiationUnit;
             set => Set(ref m_strUserEnteredItemRadiationUnit, value);
         }
 
+        /// <summary>
+        /// Gets or sets the measuring equipment as shown or entered.
+        /// </summary>
         public string UserEnteredItemMeasuringEquipment
         {
             get => m_strUserEnteredItemMeasuringEquipment;
             set => Set(ref m_strUserEnteredItemMeasuringEquipment, value);
         }
 
+        /// <summary>
+        /// Gets or sets the measuring software as shown or entered.
+        /// </summary>
         public string UserEnteredItemMeasuringSoftware
         {
             get => m_strUserEnteredItemMeasuringSoftware;
             set => Set(ref m_strUserEnteredItemMeasuringSoftware, value);
         }
 
+        /// <summary>
+        /// Gets or sets a value indicating whether the measuring equipment is exported.
+        /// </summary>
         public bool IsPublishMeasuringEquipment
         {
             get => m_bIsPublishMeasuringEquipment;
             set => Set(ref m_bIsPublishMeasuringEquipment, value);
         }
 
+        /// <summary>
+        /// Gets or sets a value indicating whether the measuring software is exported.
+        /// </summary>
         public bool IsPublishMeasuringSoftware
         {
             get => m_bIsPublishMeasuringSoftware;
             set => Set(ref m_bIsPublishMeasuringSoftware, value);
         }
 
+        /// <summary>
+        /// Gets or sets a value indicating whether the view shows validation errors.
+        /// </summary>
         public bool HasValidationErrors { get; set; }
+        #endregion public
 
+        #endregion properties
+
+        #region methods
+
+        #region public
+
+        /// <summary>
+        /// Shows what the measurements carry; what they lack comes from the settings and is
+        /// entered by the user.
+        /// </summary>
+        /// <param name="p_oData">The measurements of the export.</param>
         public void SetApplicationSpecificData(MeasurementData p_oData)
         {
             var l_strApplication = m_oDataService.ApplicationIdentifier.ToString();
@@ -107,6 +194,10 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
             m_oConfiguration.SetPublishState(l_strApplication, "MeasuringSoftware", IsPublishMeasuringSoftware);
         }
 
+        #endregion
+
+        #region private
+
         /// <summary>
         /// Fills the list with the distinct items the measurements carry and returns their names,
         /// or null when they carry none.
@@ -118,5 +209,9 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
                 p_oList.Add(l_oItem);
             return p_oList.Count == 0 ? null : string.Join(", ", p_oList.Select(p_oName));
         }
+
+        #endregion
+
+        #endregion methods
     }
 }

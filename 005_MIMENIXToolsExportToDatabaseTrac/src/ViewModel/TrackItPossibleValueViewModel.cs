@@ -9,6 +9,12 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
     /// </summary>
     public class TrackItPossibleValueViewModel
     {
+        #region constructor/destructor
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TrackItPossibleValueViewModel"/> class.
+        /// </summary>
+        /// <param name="p_oPossibleValue">The possible value of the database.</param>
+        /// <param name="p_eValueType">The value type of its parameter.</param>
         public TrackItPossibleValueViewModel(TrackItPossibleValue p_oPossibleValue, ParameterValueType? p_eValueType)
         {
             LanguageIndependentValue = p_oPossibleValue.Value;
@@ -16,9 +22,22 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
                 ? ConverterUtilities.ModalityStoreStringToDisplayString(p_oPossibleValue.Value)
                 : p_oPossibleValue.Value;
         }
+        #endregion
 
+        #region properties
+
+        #region public
+        /// <summary>
+        /// Gets the value as it is stored.
+        /// </summary>
         public string LanguageIndependentValue { get; }
 
+        /// <summary>
+        /// Gets the value as it is shown.
+        /// </summary>
         public string DisplayValue { get; }
+        #endregion public
+
+        #endregion properties
     }
 }
