@@ -94,7 +94,11 @@ namespace MIMENIX.Tests
             {
                 foreach (var l_oSetting in l_oService.Context.TrackItApplicationSettings.Local)
                     l_oSetting.IsShow = !l_oSetting.IsDefault;
+                var l_iShown = 0;
+                foreach (var l_oSetting in l_oService.Context.TrackItApplicationSettings.Local)
+                    l_oSetting.PropertyChanged += (s, e) => l_iShown += e.PropertyName == "IsShow" ? 1 : 0;
                 l_oService.ResetDefaults(TrackItApplication.MultiCheck);
+                Assert.Equal(6, l_iShown);
                 var l_oSettings = l_oService.Context.TrackItApplicationSettings.Local;
                 Assert.All(l_oSettings.Where(s => s.ApplicationId == 4), s => Assert.Equal(s.IsDefault, s.IsShow));
                 Assert.All(l_oSettings.Where(s => s.ApplicationId != 4), s => Assert.NotEqual(s.IsDefault, s.IsShow));
@@ -124,6 +128,37 @@ namespace MIMENIX.Tests
             }
             using (var l_oService = Load())
                 Assert.DoesNotContain(l_oService.TrackitUnits, u => u.UnitSymbol == "cm (2)");
+        }
+
+        [Fact]
+        public void ReloadedUnitsComeBackToTheirParameters()
+        {
+            using (var l_oService = Load())
+            {
+                // What the unit editor does on Delete and then Cancel (its view model needs WPF).
+                var l_oParameter = l_oService.TrackitParameters.Single(p => p.Name == "Field size");
+                var l_oUnit = l_oParameter.TrackItUnit;
+                l_oService.DeleteUnit(l_oUnit);
+                Assert.Null(l_oParameter.TrackItUnit);
+                l_oService.ReloadUnits();
+                Assert.Same(l_oUnit, l_oParameter.TrackItUnit);
+                l_oService.SaveAllChanges();
+            }
+            using (var l_oService = Load())
+                Assert.Equal("cm", l_oService.TrackitParameters.Single(p => p.Name == "Field size").TrackItUnit.UnitSymbol);
+        }
+
+        [Fact]
+        public void AFailedLoadLeavesEmptyLists()
+        {
+            File.WriteAllText(m_strFile, "not a database");
+            using (var l_oService = new ParameterModelDataService(m_strFile))
+            {
+                Assert.ThrowsAny<Exception>(() => l_oService.LoadDatabase());
+                Assert.Empty(l_oService.TrackitParameters);
+                Assert.Empty(l_oService.TrackitUnits);
+                Assert.False(l_oService.IsDatabaseAvailable);
+            }
         }
     }
 }

@@ -8,16 +8,44 @@ namespace MIMENIX.Tools.ExportToDatabase.Common
     /// </summary>
     public enum eNotificationMessage
     {
+        /// <summary>
+        /// The database is being loaded.
+        /// </summary>
         DatabaseLoading,
+
+        /// <summary>
+        /// The database load has ended.
+        /// </summary>
         DatabaseLoaded,
+
+        /// <summary>
+        /// The database could not be loaded.
+        /// </summary>
         DatabaseLoadError,
+
+        /// <summary>
+        /// The changes have been saved.
+        /// </summary>
         ChangesSaved,
+
+        /// <summary>
+        /// The user cancelled.
+        /// </summary>
         Cancel,
+
+        /// <summary>
+        /// The application closes.
+        /// </summary>
         ApplicationClosing,
     }
 
+    /// <summary>
+    /// Extensions of enum values.
+    /// </summary>
     public static class EnumExtensions
     {
+        #region Methods
+
         /// <summary>
         /// The attribute of type T on the enum member, or null.
         /// </summary>
@@ -25,5 +53,7 @@ namespace MIMENIX.Tools.ExportToDatabase.Common
         {
             return p_eValue.GetType().GetField(p_eValue.ToString())?.GetCustomAttributes(typeof(T), false).OfType<T>().FirstOrDefault();
         }
+
+        #endregion
     }
 }

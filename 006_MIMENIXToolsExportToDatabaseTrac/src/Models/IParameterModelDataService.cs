@@ -10,16 +10,42 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
     /// </summary>
     public interface IParameterModelDataService : INotifyPropertyChanged, IDisposable
     {
-        bool HasParameters { get; }
+        #region Properties
+
+        /// <summary>
+        /// Gets a value indicating whether the database has been loaded.
+        /// </summary>
         bool IsDatabaseAvailable { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether there are unsaved changes.
+        /// </summary>
         bool HasChanges { get; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Loads the parameters and units.
+        /// </summary>
         void LoadDatabase();
+
+        /// <summary>
+        /// Adds a user parameter under a unique name made from the given one.
+        /// </summary>
         TrackItParameter AddParameterNew(string p_strParameterName);
-        void DeleteParameter(object p_oParameter);
-        void AddUnitNew(string p_strUnitName, string p_strDescription);
-        void DeleteUnit(object p_oTrackItUnit);
-        void ReloadUnits();
+
+        /// <summary>
+        /// Saves all changes.
+        /// </summary>
         void SaveAllChanges();
+
+        /// <summary>
+        /// Returns the application's settings to their defaults.
+        /// </summary>
         void ResetDefaults(TrackItApplication p_eTrackItApplication);
+
+        #endregion
     }
 }

@@ -16,6 +16,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
     /// </summary>
     public sealed class ParameterModelDataService : ParameterModelDataServiceBase
     {
+        #region Fields
+
         /// <summary>
         /// The applications the editor has settings for.
         /// </summary>
@@ -25,30 +27,66 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
             TrackItApplication.Nomex, TrackItApplication.BeamScan, TrackItApplication.QuickCheck, TrackItApplication.VeriSoft, TrackItApplication.PQASoft,
         };
 
+        /// <summary>
+        /// The path of the database file.
+        /// </summary>
         private readonly string m_strDatabasePath;
 
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Uses TrackItParameter.db in the settings folder.
+        /// </summary>
         public ParameterModelDataService()
             : this(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"MIMENIX\Tools\ExportToDatabase", "TrackItParameter.db"))
         {
         }
 
+        /// <summary>
+        /// Uses the database file at the given path.
+        /// </summary>
         public ParameterModelDataService(string p_strDatabasePath)
         {
             m_strDatabasePath = p_strDatabasePath;
         }
 
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the context of the loaded database.
+        /// </summary>
         public TrackItParametersContext Context { get; private set; }
 
-        public ObservableCollection<TrackItParameter> TrackitParameters { get; private set; }
+        /// <summary>
+        /// Gets the parameters; empty until a load succeeds.
+        /// </summary>
+        public ObservableCollection<TrackItParameter> TrackitParameters { get; private set; } = new ObservableCollection<TrackItParameter>();
 
-        public ObservableCollection<TrackItUnit> TrackitUnits { get; private set; }
+        /// <summary>
+        /// Gets the units; empty until a load succeeds.
+        /// </summary>
+        public ObservableCollection<TrackItUnit> TrackitUnits { get; private set; } = new ObservableCollection<TrackItUnit>();
 
+        /// <inheritdoc />
         public override bool HasParameters => TrackitParameters != null && TrackitParameters.Any();
 
+        /// <inheritdoc />
         public override bool IsDatabaseAvailable { get; protected set; }
 
+        /// <inheritdoc />
         public override bool HasChanges => Context != null && Context.ChangeTracker.HasChanges();
 
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Loads the parameters with their settings and possible values, and the units.
+        /// </summary>
         public override void LoadDatabase()
         {
             Context?.Dispose();
@@ -74,6 +112,9 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
             return l_oParameter;
         }
 
+        /// <summary>
+        /// Deletes the parameter with its settings and possible values.
+        /// </summary>
         public override void DeleteParameter(object p_oParameter)
         {
             var l_oParameter = (TrackItParameter)p_oParameter;
@@ -82,11 +123,17 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
             Context.TrackItParameters.Remove(l_oParameter);
         }
 
+        /// <summary>
+        /// Adds a unit under a unique symbol and description made from the given ones.
+        /// </summary>
         public override void AddUnitNew(string p_strUnitName, string p_strDescription)
         {
             Context.TrackItUnits.Add(new TrackItUnit { UnitSymbol = GetNameForCopyOfUnit(p_strUnitName), Description = GetNameForCopyOfUnit(p_strDescription) });
         }
 
+        /// <summary>
+        /// Deletes the unit.
+        /// </summary>
         public override void DeleteUnit(object p_oTrackItUnit)
         {
             Context.TrackItUnits.Remove((TrackItUnit)p_oTrackItUnit);
@@ -97,6 +144,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
         /// </summary>
         public override void ReloadUnits()
         {
+            var l_oDeletedUnitIds = Context.ChangeTracker.Entries<TrackItUnit>().Where(e => e.State == EntityState.Deleted).Select(e => (long?)e.Entity.Id).ToList();
             foreach (var l_oEntry in Context.ChangeTracker.Entries<TrackItUnit>().ToList())
             {
                 if (l_oEntry.State == EntityState.Added)
@@ -108,8 +156,19 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
                     l_oEntry.Reload();
                 }
             }
+
+            // Deleting a unit cleared it on the parameters that use it; they get it back.
+            foreach (var l_oEntry in Context.ChangeTracker.Entries<TrackItParameter>().Where(e => e.State == EntityState.Modified))
+            {
+                var l_oUnitId = l_oEntry.Property(p => p.TrackItUnitId);
+                if (l_oUnitId.CurrentValue == null && l_oDeletedUnitIds.Contains(l_oUnitId.OriginalValue))
+                    l_oUnitId.CurrentValue = l_oUnitId.OriginalValue;
+            }
         }
 
+        /// <summary>
+        /// Saves all changes.
+        /// </summary>
         public override void SaveAllChanges()
         {
             Context.SaveChanges();
@@ -124,6 +183,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
                 l_oSetting.IsShow = l_oSetting.IsDefault;
         }
 
+        /// <inheritdoc />
         protected override void Dispose(bool p_bDisposing)
         {
             if (p_bDisposing)
@@ -131,6 +191,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
             Context = null;
         }
 
+        /// <inheritdoc />
         protected override string GetNameForCopy(string p_strOriginalName)
         {
             var l_strName = p_strOriginalName;
@@ -139,6 +200,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
             return l_strName;
         }
 
+        /// <inheritdoc />
         protected override string GetNameForCopyOfUnit(string p_strOriginalName)
         {
             var l_strName = p_strOriginalName;
@@ -146,5 +208,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Models
                 l_strName = $"{p_strOriginalName} ({i})";
             return l_strName;
         }
+
+        #endregion
     }
 }

@@ -161,6 +161,12 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Views
          oL.ValidationError(p_oSender, p_oEventArgs);
       }
 
+      private void Button_Close_Click(object p_oSender, RoutedEventArgs p_oEventArgs)
+      {
+         // Click comes before the button's command, so the window closes once the command has run.
+         Dispatcher.BeginInvoke(new System.Action(Close));
+      }
+
       private void ParametersView_Closing(object p_oSender, CancelEventArgs p_oEventArgs)
       {
       }

@@ -15,7 +15,20 @@ namespace MIMENIX.Database.TrackItParameter.Tables
         /// </summary>
         public long ApplicationId { get; set; }
 
-        public bool IsShow { get; set; }
+        private bool m_bIsShow;
+
+        /// <summary>
+        /// Raises a change, so a view shows a value set in code, e.g. by a reset.
+        /// </summary>
+        public bool IsShow
+        {
+            get { return m_bIsShow; }
+            set
+            {
+                m_bIsShow = value;
+                RaisePropertyChanged("IsShow");
+            }
+        }
 
         public bool IsDefault { get; set; }
 
