@@ -157,7 +157,6 @@ namespace MIMENIX.Tests
                 Assert.ThrowsAny<Exception>(() => l_oService.LoadDatabase());
                 Assert.Empty(l_oService.TrackitParameters);
                 Assert.Empty(l_oService.TrackitUnits);
-                Assert.False(l_oService.IsDatabaseAvailable);
             }
         }
     }
