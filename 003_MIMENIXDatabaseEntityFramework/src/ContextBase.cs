@@ -199,14 +199,21 @@ namespace MIMENIX.Database.EntityFramework
                     // First time around everything should work. After which the reload must be enforced after exception occurred (database locked...).
                     changesNotWritten = true;
                     // On the first conflict this goes from 5 to 4, and the warning reports 4
-                    // remaining retries.
+                    // remaining retries; a conflict after the last retry reaches the caller.
                     --retryCount;
+                    if (retryCount < 0)
+                        throw new DatabaseException(e.Message, e);
 
                     Logger.Instance.Warning("Exception occured (\"{0}\"), retrying {1} more time(s).", e.Message, retryCount);
 
-                    // Database is locked, reload (grab changes to enforce overriding).
-                    // Reloading will make changes visible, such that they will be overwritten!
-                    e.Entries.Single().Reload();
+                    // The database values become the original ones, so the retry overwrites them
+                    // with the local changes. A row deleted meanwhile has none and is reloaded.
+                    var entry = e.Entries.Single();
+                    var databaseValues = entry.GetDatabaseValues();
+                    if (databaseValues != null)
+                        entry.OriginalValues.SetValues(databaseValues);
+                    else
+                        entry.Reload();
                 }
                 catch (DbUpdateException e)
                 {
@@ -226,8 +233,8 @@ namespace MIMENIX.Database.EntityFramework
             }
             while (changesNotWritten && retryCount >= 0);
 
-            // If the retries run out while conflicts continue, the loop simply ends and this
-            // returns the count from the last successful write, or 0, without throwing.
+            // Conflicts that outlast the retries end in a DatabaseException above, so this is the
+            // count from the last successful write, or 0 after a handled exception.
             return numberOfChanges;
         }
 

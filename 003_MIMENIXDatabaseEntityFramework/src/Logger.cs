@@ -90,7 +90,7 @@ namespace MIMENIX.Database.EntityFramework
             oStringBuilder.AppendLine("StackTrace:" + Environment.NewLine + oException.StackTrace);
          }
 
-         this.m_oLog.ErrorFormat(oStringBuilder.ToString());
+         this.m_oLog.Error(oStringBuilder.ToString());
       }
    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations;
 using System.Data.Entity;
 using System.Data.SQLite;
 using System.IO;
@@ -73,6 +74,27 @@ namespace MIMENIX.Tests
         }
 
         [Fact]
+        public void AConcurrentChangeIsOverwrittenByTheSave()
+        {
+            using (var l_oConnection = new SQLiteConnection("Data Source=" + m_strFile))
+            using (var l_oCommand = l_oConnection.CreateCommand())
+            {
+                l_oConnection.Open();
+                l_oCommand.CommandText = "CREATE TABLE Notes (Id INTEGER PRIMARY KEY, Text TEXT); INSERT INTO Notes VALUES (1, 'first');";
+                l_oCommand.ExecuteNonQuery();
+                using (var l_oContext = new NoteContext("Data Source=" + m_strFile))
+                {
+                    l_oContext.Notes.Single().Text = "mine";
+                    l_oCommand.CommandText = "UPDATE Notes SET Text = 'theirs';";
+                    l_oCommand.ExecuteNonQuery();
+                    Assert.Equal(1, l_oContext.SaveChanges());
+                }
+                l_oCommand.CommandText = "SELECT Text FROM Notes;";
+                Assert.Equal("mine", l_oCommand.ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void ExecuteSqlCommandRunsOnlyKnownCommands()
         {
             using (var l_oContext = Open())
@@ -114,5 +136,24 @@ namespace MIMENIX.Tests
             Assert.Equal("preload", DatabaseSettings.Section.PreLoadSQLiteBaseDirectory);
             Assert.Equal("Server=localhost", DatabaseSettings.Section.SQLServer_ConnectionString);
         }
+    }
+
+    public class Note
+    {
+        public long Id { get; set; }
+
+        [ConcurrencyCheck]
+        public string Text { get; set; }
+    }
+
+    /// <summary>A context whose rows carry a concurrency token, so a concurrent change is a conflict.</summary>
+    [DbConfigurationType(typeof(SQLiteConfiguration))]
+    public class NoteContext : ContextBase
+    {
+        static NoteContext() => System.Data.Entity.Database.SetInitializer<NoteContext>(null);
+
+        public NoteContext(string p_strConnectionString) : base(p_strConnectionString) { }
+
+        public DbSet<Note> Notes { get; set; }
     }
 }
