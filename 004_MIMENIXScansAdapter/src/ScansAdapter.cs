@@ -257,13 +257,13 @@ namespace MIMENIX.Scans.Adapter
 		#region IDetectorArrayData Members
 
         /// <summary>
-        /// This overload ignores p_eDoseType and forwards only direction and offset.
+        /// This overload forwards direction, offset and dose type.
         /// </summary>
         public IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, Single p_fOffset, mimenixDetectorDataTypes p_eDoseType)
         {
             if(m_oDetectorArrayData != null)
             {
-                return m_oDetectorArrayData.GetProfileData(p_eProfileType, p_fOffset);
+                return m_oDetectorArrayData.GetProfileData(p_eProfileType, p_fOffset, p_eDoseType);
             }
 
             throw new NotImplementedException("Profiles are not provided by " + GetType().Name + " object. Use parent CDataGeneral- object get anything else but measurement parameter or raw data.");
@@ -602,10 +602,9 @@ namespace MIMENIX.Scans.Adapter
         //---------------------------------------------------------------------------
         public IMatrixData GetMatrixData(mimenixDetectorDataTypes p_eDoseType)
         {
-            // The dose type only appears in the error message; the delegated call ignores it.
             if(m_oDetectorArrayData != null)
             {
-                return m_oDetectorArrayData.GetMatrixData();
+                return m_oDetectorArrayData.GetMatrixData(p_eDoseType);
             }
 
             throw new Exception("Matrix data of meas value type " + p_eDoseType + " for detector " + DetectorKey + " is not provided by " + GetType().Name + " object.");

@@ -254,6 +254,9 @@ namespace MIMENIX.Scans.Adapter
 					return mimenixDetectorDataTypes.mimenixDetectorData_Dose;
 
 				case MIMENIXDefinesTlb51.mimenixMeasUnit.mimenixMeasUnit_none:
+					// Without a unit the task decides.
+					break;
+
 				case MIMENIXDefinesTlb51.mimenixMeasUnit.mimenixMeasUnit_Ak:
 				case MIMENIXDefinesTlb51.mimenixMeasUnit.mimenixMeasUnit_Activity:
 				case MIMENIXDefinesTlb51.mimenixMeasUnit.mimenixMeasUnit_GyPerSecond:

@@ -45,9 +45,11 @@ namespace MIMENIX.Device.DetectorArray
         mimenixDetectorInclinometer Inclinometer { get; }
         bool IsMatrixDataAvailable { get; }
         IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, float p_fOffset);
+        IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, float p_fOffset, mimenixDetectorDataTypes p_eDoseType);
         IStreamData GetStreamData();
         IStreamData GetStreamData(mimenixDetectorDataTypes p_eDoseType);
         IMatrixData GetMatrixData();
+        IMatrixData GetMatrixData(mimenixDetectorDataTypes p_eDoseType);
         IProfilesData GetProfilesData();
         IProfilesData GetProfilesData(mimenixDetectorDataTypes p_eDoseType);
         IProfilesData GetProfilesData(mimenixDetectorDataTypes p_eDoseType, mimenixDetectorProfilesType p_eProfilesType);
@@ -126,9 +128,13 @@ namespace MIMENIX.Device.DetectorArray
             public IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, float p_fOffset) =>
                 (Movie?.Profiles ?? Profiles).FirstOrDefault(p => p.Direction == p_eProfileType);
 
+            public IProfileData GetProfileData(mimenixDetectorProfileDirections p_eProfileType, float p_fOffset, mimenixDetectorDataTypes p_eDoseType) =>
+                (Movie?.Profiles ?? Profiles).OfType<Mutable.Profile.ProfileData>().FirstOrDefault(p => p.Direction == p_eProfileType && p.DataType == p_eDoseType);
+
             public IStreamData GetStreamData() => Streams.FirstOrDefault();
             public IStreamData GetStreamData(mimenixDetectorDataTypes p_eDoseType) => Streams.FirstOrDefault(s => s.DataType == p_eDoseType);
             public IMatrixData GetMatrixData() => throw new NotSupportedException("No matrix data.");
+            public IMatrixData GetMatrixData(mimenixDetectorDataTypes p_eDoseType) => throw new NotSupportedException("No matrix data.");
             public IProfilesData GetProfilesData() => Movie;
             public IProfilesData GetProfilesData(mimenixDetectorDataTypes p_eDoseType) => Movie;
             public IProfilesData GetProfilesData(mimenixDetectorDataTypes p_eDoseType, mimenixDetectorProfilesType p_eProfilesType) => Movie;
@@ -169,7 +175,7 @@ namespace MIMENIX.Device.DetectorArray.Mutable
 namespace MIMENIX.Device.DetectorArray.Mutable.Profile
 {
     /// <summary>
-    /// A profile of points; of the settings it is made with, the direction is kept.
+    /// A profile of points; of the settings it is made with, the direction and data type are kept.
     /// </summary>
     public class ProfileData : IProfileData
     {
@@ -177,9 +183,11 @@ namespace MIMENIX.Device.DetectorArray.Mutable.Profile
             mimenixDetectorDataTypes p_eDataType, mimenixDetectorProfileDirections p_eDirection, float p_fOffset)
         {
             Direction = p_eDirection;
+            DataType = p_eDataType;
         }
 
         public mimenixDetectorProfileDirections Direction { get; }
+        public mimenixDetectorDataTypes DataType { get; }
         public IList<IPointData> Points { get; } = new List<IPointData>();
 
         public void AddPoint(IPointData p_oPoint) => Points.Add(p_oPoint);

@@ -139,6 +139,7 @@ END_SCAN
             Assert.False(ScansHelper.LoadScans(Write(Array729(("DOSE", "mimenix_pC", 1, "Crossplane")))).GetIsFastMode());
             Assert.Equal(mimenixDetectorDataTypes.mimenixDetectorData_Dose, ScansHelper.LoadScans(Write(Array729(("DOSE", "mimenix_pC", 1, "Crossplane")))).GetDetectorDoseType());
             Assert.Equal(mimenixDetectorDataTypes.mimenixDetectorData_DoseRate, ScansHelper.LoadScans(Write(Array729(("X", "mimenix_Gyps", 1, "Crossplane")))).GetDetectorDoseType());
+            Assert.Equal(mimenixDetectorDataTypes.mimenixDetectorData_Dose, ScansHelper.LoadScans(Write(Array729(("DOSE", "mimenixMeasUnit_none", 1, "Crossplane")))).GetDetectorDoseType());
 
             var l_oDoseMovie = ScansHelper.LoadScans(Write(Array729(("MOVIE_1", "mimenix_pC", 1, "Crossplane"), ("MOVIE_2", "mimenix_pC", 2, "Inplane"))));
             Assert.True(l_oDoseMovie.GetIsMovie());
