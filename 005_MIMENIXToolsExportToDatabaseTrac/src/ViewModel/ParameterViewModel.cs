@@ -608,7 +608,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
     /// <param name="p_oConfiguredParameter"> Configured parameter. </param>
     private static void UpdateParameterFromUserEnteredItem(IEnumerable<Parameter> p_oParameters, TrackItParameterViewModel p_oConfiguredParameter)
     {
-      foreach (var l_oParameter in p_oParameters)
+      // The list is taken first, because renaming a shared parameter type ends the name match.
+      foreach (var l_oParameter in p_oParameters.ToList())
       {
         switch (p_oConfiguredParameter.OriginalTrackItParameter.ValueType)
         {
@@ -665,9 +666,9 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
     private static void AddParameter(ICollection<Parameter> p_oParameters, TrackItParameterViewModel p_oConfiguredParameter)
     {
       // A parameter with the same type name already present wins, so user values never replace or
-      // duplicate values the application supplied. The null-conditional operator skips null
-      // entries in the collection.
-      if (p_oParameters.FirstOrDefault(x => x?.ParameterType.Name == p_oConfiguredParameter.OriginalTrackItParameter.Name) != null)
+      // duplicate values the application supplied; a name marked with "*" by the update above
+      // counts as the same. The null-conditional operator skips null entries in the collection.
+      if (p_oParameters.FirstOrDefault(x => x?.ParameterType.Name == p_oConfiguredParameter.OriginalTrackItParameter.Name || x?.ParameterType.Name == "*" + p_oConfiguredParameter.OriginalTrackItParameter.Name) != null)
       {
         // Parameter is already provided by application !!
         return;
