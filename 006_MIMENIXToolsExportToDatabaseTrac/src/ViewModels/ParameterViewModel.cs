@@ -208,10 +208,10 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
                 {
                     return;
                 }
-                // The item is removed from the view first. If the service delete then throws, the
-                // item stays hidden from the list while the error is shown.
-                TrackItParameters.Remove(p_oTrackItParameter);
+                // The item is removed from the view only after the service delete, so a failed
+                // delete leaves it listed while the error is shown.
                 ((ParameterModelDataService)ParameterModelDataService).DeleteParameter(p_oTrackItParameter.OriginalParameter);
+                TrackItParameters.Remove(p_oTrackItParameter);
             }
             catch (Exception eX)
             {

@@ -421,11 +421,12 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
             // repeated here before saving.
             if (!HasError)
             {
-                // save all changes
-                SaveChanges();
-
-                // close the application
-                Messenger.Default.Send(eNotificationMessage.ApplicationClosing, @"ParametersView");
+                // save all changes; the application closes only once they are saved
+                if (SaveChanges())
+                {
+                    // close the application
+                    Messenger.Default.Send(eNotificationMessage.ApplicationClosing, @"ParametersView");
+                }
             }
         }
 
@@ -448,26 +449,29 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
         /// <summary>
         /// Saves the changes to database.
         /// </summary>
-        private void SaveChanges()
+        /// <returns><c>true</c> if the changes were saved; otherwise, <c>false</c>.</returns>
+        private bool SaveChanges()
         {
-            // Exceptions are caught here, so the accept path goes on to the closing message even
-            // after a failed save.
+            // Exceptions are caught here and shown; the result tells the accept path whether to
+            // close.
             try
             {
                 msro_oLogger.Debug(@"Saving changes to database...");
 
                 // If saving throws, the error is shown and ChangesSaved is not sent.
-                // OnAcceptAction then still sends ApplicationClosing.
+                // OnAcceptAction then keeps the editor open.
                 ParameterModelDataService.SaveAllChanges();
 
                 msro_oLogger.Debug(@"Changes saved to database.");
 
                 // notify the database has been refreshed
                 Messenger.Default.Send(eNotificationMessage.ChangesSaved);
+                return true;
             }
             catch (Exception eX)
             {
                 SendErrorRequest(eX);
+                return false;
             }
         }
 

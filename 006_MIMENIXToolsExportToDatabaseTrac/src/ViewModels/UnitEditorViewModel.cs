@@ -91,7 +91,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels {
             }
         }
 
-        public override bool HasChangesNoErrors => HasError == false;
+        public override bool HasChangesNoErrors => HasChanges && HasError == false;
 
         public override bool HasChanges => m_oParameterModelDataService.HasChanges;
 
