@@ -59,7 +59,6 @@ namespace MIMENIX.Tools.ExportToDatabase.Converter.Interface
             IsMultiCheckVisibleInExport = false;
             IsQuickCheckVisibleInExport = false;
             IsVeriSoftVisibleInExport = false;
-            IsNOMEXVisibleInExport = false;
             IsUniSoftTG51VisibleInExport = false;
             IsUniSoftIAEA398VisibleInExport = false;
             IsPQASoftVisibleInExport = false;
@@ -76,7 +75,6 @@ namespace MIMENIX.Tools.ExportToDatabase.Converter.Interface
             m_oLimitsInExport.UnisoftTG51 = false;
             m_oLimitsInExport.UniSoftIAEA398 = false;
             m_oLimitsInExport.PQASoft = false;
-            m_oLimitsInExport.Nomex = false;
             IsShowProperties = true;
         }
 
@@ -556,8 +554,6 @@ namespace MIMENIX.Tools.ExportToDatabase.Converter.Interface
                 GetIsLimitsInExport(TrackItApplication.MultiCheck));
             l_oConfiguration.SetIsLimitsInExport(TrackItApplication.BeamScan,
                 GetIsLimitsInExport(TrackItApplication.BeamScan));
-            l_oConfiguration.SetIsLimitsInExport(TrackItApplication.VeriSoft,
-                GetIsLimitsInExport(TrackItApplication.VeriSoft));
             l_oConfiguration.SetIsLimitsInExport(TrackItApplication.Nomex,
                 GetIsLimitsInExport(TrackItApplication.Nomex));
             l_oConfiguration.SetIsLimitsInExport(TrackItApplication.UnisoftTG51,
@@ -642,11 +638,11 @@ namespace MIMENIX.Tools.ExportToDatabase.Converter.Interface
             // holds the same property on both sides. GetRuntimeProperties also returns non-public
             // properties.
             var l_oComparedSource =
-                (p_oObj as Configuration).GetType().GetRuntimeProperties().OrderBy(l_o_info => l_o_info.Name).ToList();
+                p_oObj.GetType().GetRuntimeProperties().OrderBy(l_oInfo => l_oInfo.Name).ToList();
             // Only properties are compared. The store field is not, so a copy made by Copy() can
             // equal the loaded instance it came from. Limit flags take part through the
             // Is...LimitsInExport properties.
-            var l_oOwnSource = this.GetType().GetRuntimeProperties().OrderBy(l_o_info => l_o_info.Name).ToList();
+            var l_oOwnSource = this.GetType().GetRuntimeProperties().OrderBy(l_oInfo => l_oInfo.Name).ToList();
 
             for (int i = 0; i < l_oOwnSource.Count; i++)
             {

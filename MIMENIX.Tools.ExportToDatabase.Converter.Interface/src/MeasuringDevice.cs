@@ -6,12 +6,12 @@ namespace MIMENIX.Tools.ExportToDatabase.Converter.Interface
     public class MeasuringDevice
     {
         private readonly bool m_bUseTypeAndSerialNumber;
-        public MeasuringDevice(string p_oMeasuringDevice, string p_strTypeNumber = "", string p_oSerialNumber = "", bool p_oUseTypeAndSerialNumber = false)
+        public MeasuringDevice(string p_strMeasuringDevice, string p_strTypeNumber = "", string p_strSerialNumber = "", bool p_bUseTypeAndSerialNumber = false)
         {
-            Device = p_oMeasuringDevice;
+            Device = p_strMeasuringDevice;
             TypeNumber = p_strTypeNumber;
-            SerialNumber = p_oSerialNumber;
-            m_bUseTypeAndSerialNumber = p_oUseTypeAndSerialNumber;
+            SerialNumber = p_strSerialNumber;
+            m_bUseTypeAndSerialNumber = p_bUseTypeAndSerialNumber;
         }
 
         /// <summary>
