@@ -191,8 +191,7 @@ namespace MIMENIX.Database.EntityFramework
                 }
                 catch (DbEntityValidationException e)
                 {
-                    var databaseValidationException = GenerateDatabaseValidationException(e);
-                    throw databaseValidationException;
+                    throw GenerateDatabaseValidationException(e);
                 }
                 catch (DbUpdateConcurrencyException e)
                 {
@@ -261,11 +260,11 @@ namespace MIMENIX.Database.EntityFramework
                     };
 
                     // Get boundaries of 'Min' and 'Max' attribute
-                    var p = entityResult.Entry.Entity.GetType().GetMember(propertyResult.PropertyName);
+                    var members = entityResult.Entry.Entity.GetType().GetMember(propertyResult.PropertyName);
                     // GetMember returns an empty array for a name that is not a member of the
-                    // entity type, so p[0] throws in that case; this relies on every property name
+                    // entity type, so members[0] throws in that case; this relies on every property name
                     // in the validation results being an entity member.
-                    var validationAttributes = p[0].GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.ValidationAttribute), true).Cast<System.ComponentModel.DataAnnotations.ValidationAttribute>();
+                    var validationAttributes = members[0].GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.ValidationAttribute), true).Cast<System.ComponentModel.DataAnnotations.ValidationAttribute>();
                     foreach (var validationAttribute in validationAttributes)
                     {
                         var rangeAttribute = validationAttribute as System.ComponentModel.DataAnnotations.RangeAttribute;
@@ -273,16 +272,16 @@ namespace MIMENIX.Database.EntityFramework
                         {
                             // Only integer bounds are copied; a RangeAttribute declared with
                             // double or string bounds leaves Minimum and Maximum unset.
-                            var min_int = rangeAttribute.Minimum as int?;
-                            if (min_int != null)
+                            var minimum = rangeAttribute.Minimum as int?;
+                            if (minimum != null)
                             {
-                                error.Minimum = min_int.Value;
+                                error.Minimum = minimum.Value;
                             }
 
-                            var max_int = rangeAttribute.Maximum as int?;
-                            if (max_int != null)
+                            var maximum = rangeAttribute.Maximum as int?;
+                            if (maximum != null)
                             {
-                                error.Maximum = max_int.Value;
+                                error.Maximum = maximum.Value;
                             }
                         }
                         else

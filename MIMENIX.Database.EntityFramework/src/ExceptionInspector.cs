@@ -103,19 +103,18 @@ namespace MIMENIX.Database.EntityFramework
         /// Gets the innermost exception message of a inner exception. For instance this can be used
         /// to get a specific error that is more user friendly than the general outer exception.
         /// </summary>
-        /// <param name="p_oException">The p_o exception.</param>
+        /// <param name="p_oException">The outer exception.</param>
         /// <returns>Message of the innermost exception.</returns>
         public static string GetInnermostMessage(Exception p_oException)
         {
-            var exception = GetInnermostException(p_oException);
-            return exception.Message;
+            return GetInnermostException(p_oException).Message;
         }
 
         /// <summary>
         /// Gets the innermost exception of the inner exception. For instance this can be used
         /// to get a specific error that is more user friendly than the general outer exception.
         /// </summary>
-        /// <param name="p_oException">The p_o exception.</param>
+        /// <param name="p_oException">The outer exception.</param>
         /// <returns>The innermost exception.</returns>
         public static Exception GetInnermostException(Exception p_oException)
         {
@@ -142,8 +141,7 @@ namespace MIMENIX.Database.EntityFramework
             do
             {
                 exceptions.Add(exception);
-                var innerException = exception.InnerException;
-                exception = innerException;
+                exception = exception.InnerException;
             }
             while (exception != null);
 

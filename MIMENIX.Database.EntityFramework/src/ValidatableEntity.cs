@@ -42,9 +42,9 @@ namespace MIMENIX.Database.EntityFramework
                     {
                         validationAttribute.Validate(property.GetValue(this, null), p_strColumnName);
                     }
-                    catch (ValidationException p_Exp)
+                    catch (ValidationException oException)
                     {
-                        strText = p_Exp.Message;
+                        strText = oException.Message;
                     }
                 }
 
