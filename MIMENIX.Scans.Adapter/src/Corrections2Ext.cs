@@ -44,7 +44,6 @@ namespace MIMENIX.Scans.Adapter
             SetPressure(p_oScan.Pressure);
             SetKUser(p_oScan.CorrectionFactor);
             SetReferenceTemperature(p_oScan.NormTemperature);
-            SetCrossCalibration(p_oScan.CrossCalibration);
             SetEnergy(p_oScan.EnergyCorrectionFactor);
 
             // Flags are cleared first so the scan's correction array replaces them rather than
@@ -52,9 +51,7 @@ namespace MIMENIX.Scans.Adapter
             Flags.Clear();
             // The scan's correction value is cast to a short array, so anything else throws
             // InvalidCastException; every short becomes a flag, with no range check.
-            List<short> oFlags = new List<short>((short[])p_oScan.Correction);
-            
-            foreach (short sFlag in oFlags)
+            foreach (short sFlag in (short[])p_oScan.Correction)
             {
                 Flags.Add((mimenixCorrections)sFlag);
             }

@@ -101,14 +101,11 @@ namespace MIMENIX.Scans.Adapter
             p_oCorrections2.SetPressure(p_oScan.Pressure);
             p_oCorrections2.SetKUser(p_oScan.CorrectionFactor);
             p_oCorrections2.SetReferenceTemperature(p_oScan.NormTemperature);
-            p_oCorrections2.SetCrossCalibration(p_oScan.CrossCalibration);
             p_oCorrections2.SetEnergy(p_oScan.EnergyCorrectionFactor);
             // Existing flags are cleared so the result mirrors only the scan's correction array; a
             // non-short array throws on the cast below.
             p_oCorrections2.Flags.Clear();
-            List<short> oFlags = new List<short>((short[])p_oScan.Correction);
-
-            foreach (short sFlag in oFlags)
+            foreach (short sFlag in (short[])p_oScan.Correction)
             {
                 p_oCorrections2.Flags.Add((mimenixCorrections) sFlag);
             }

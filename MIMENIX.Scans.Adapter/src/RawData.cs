@@ -28,11 +28,11 @@ namespace MIMENIX.Scans.Adapter
         /// <summary>Returns all data values.</summary>
         public float[] GetValues()
         {
-            object v;
+            object oValues;
             // The error code from the library is not checked here, so a failure shows up only
             // through the cast or a null result.
-            m_oScans.GetMeasValuesAccordingChamberNo(out v);
-            return (float[])(v);
+            m_oScans.GetMeasValuesAccordingChamberNo(out oValues);
+            return (float[])oValues;
         }
 
         /// <summary>Returns some meta data which belongs to a data value.</summary>

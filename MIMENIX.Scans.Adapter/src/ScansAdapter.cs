@@ -115,12 +115,11 @@ namespace MIMENIX.Scans.Adapter
                         var oProfileAdapter = new ScanAdapter(m_oSingleFrameScans.Item(0), ScansHelper.GetIsMovie(m_oSingleFrameScans), ScansHelper.GetIsFastMode(m_oSingleFrameScans), p_eDoseType);
                         IProfileData oXprofile = null;
                         IProfileData oYprofile = null;
-                        var eMeasUnit = MeasUnit;
 
                         // The single profile goes into the X slot or the Y slot depending on unit
                         // and dose type. The other slot stays null. If no case matches, both slots
                         // are null.
-                        switch(eMeasUnit)
+                        switch(MeasUnit)
                         {
                             case mimenixDetectorUnit.Rate:
                                 oXprofile = oProfileAdapter;
@@ -199,8 +198,8 @@ namespace MIMENIX.Scans.Adapter
                             throw new InterpolatedDataException("Can not contstruct scans adapter object from scans. Data was interpolated.");
                         }
 
-                        object v;
-                        var error = m_oSingleFrameScans.GetMeasValuesAccordingChamberNo(out v);
+                        object oValues;
+                        var error = m_oSingleFrameScans.GetMeasValuesAccordingChamberNo(out oValues);
                         if(error != mimenixScansError.mimenixScansError_success)
                         {
                             throw new UnsupportedMeasDataException("Can not contstruct scans adapter object from scans. Call of MIMENIXScans::GetMeasValuesAccordingChamberNo failed. " + m_oSingleFrameScans.GetErrorString(error));
@@ -208,7 +207,7 @@ namespace MIMENIX.Scans.Adapter
 
                         // The library returns the values as an object. The cast throws if it is
                         // not a float array.
-                        var aflStreamData = (float[]) v;
+                        var aflStreamData = (float[]) oValues;
                         if(((m_oSingleFrameScans.Count > 0) && (aflStreamData == null)))
                         {
                             throw new Exception("Can not contstruct scans adapter object from scans. No stream data available after call of MIMENIXScans::GetMeasValuesAccordingChamberNo.");
