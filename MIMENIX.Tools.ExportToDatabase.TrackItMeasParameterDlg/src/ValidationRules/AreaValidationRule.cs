@@ -14,37 +14,37 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ValidationRules
         /// <summary>
         /// When overridden in a derived class, performs validation checks on a value.
         /// </summary>
-        /// <param name="l_oValue">The value from the binding target to check.</param>
-        /// <param name="l_oCultureInfo">The culture to use in this rule.</param>
+        /// <param name="p_oValue">The value from the binding target to check.</param>
+        /// <param name="p_oCultureInfo">The culture to use in this rule.</param>
         /// <returns>
         /// A <see cref="T:System.Windows.Controls.ValidationResult" /> object.
         /// </returns>
-        public override ValidationResult Validate(object l_oValue, CultureInfo l_oCultureInfo)
+        public override ValidationResult Validate(object p_oValue, CultureInfo p_oCultureInfo)
         {
-            var decimalSeparator = l_oCultureInfo.NumberFormat.NumberDecimalSeparator;
+            var decimalSeparator = p_oCultureInfo.NumberFormat.NumberDecimalSeparator;
             // The error message shows the expected pattern using the binding culture's decimal
             // separator, e.g. "##,#x##,#" for German.
-            var errorSting = string.Format(Resources.VALIDATION_AREA, string.Format("##{0}#x##{1}#", decimalSeparator, decimalSeparator));
+            var errorString = string.Format(Resources.VALIDATION_AREA, string.Format("##{0}#x##{1}#", decimalSeparator, decimalSeparator));
 
-            var s = l_oValue as string;
+            var area = p_oValue as string;
             // A non-string value, including null, is rejected, while an empty or blank string is
             // accepted because the area is optional.
-            if (s == null)
+            if (area == null)
             {
-                return new ValidationResult(false, errorSting);
+                return new ValidationResult(false, errorString);
             }
 
-            if (string.IsNullOrWhiteSpace(s))
+            if (string.IsNullOrWhiteSpace(area))
             {
                 return new ValidationResult(true, null);
             }
 
             // Only a lowercase 'x' separates the parts, and "1x2x3" gives three parts and fails;
             // an uppercase 'X' is not split.
-            var parts = s.Split('x');
+            var parts = area.Split('x');
             if (parts.Length != 2)
             {
-                return new ValidationResult(false, errorSting);
+                return new ValidationResult(false, errorString);
             }
 
             double val;
@@ -57,18 +57,18 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ValidationRules
             // zero and negative sizes also pass.
             bool isParsingFirstPartOk = double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, ciDE.NumberFormat, out val)
                                     || double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, ciEN.NumberFormat, out val)
-                                    || double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, l_oCultureInfo.NumberFormat, out val);
+                                    || double.TryParse(parts[0].Trim(), System.Globalization.NumberStyles.Float, p_oCultureInfo.NumberFormat, out val);
             if (!isParsingFirstPartOk)
             {
-                return new ValidationResult(false, errorSting);
+                return new ValidationResult(false, errorString);
             }
 
             bool isParsingSecondPartOk = double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, ciDE.NumberFormat, out val)
                                          || double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, ciEN.NumberFormat, out val)
-                                         || double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, l_oCultureInfo.NumberFormat, out val);
+                                         || double.TryParse(parts[1].Trim(), System.Globalization.NumberStyles.Float, p_oCultureInfo.NumberFormat, out val);
             if (!isParsingSecondPartOk)
             {
-                return new ValidationResult(false, errorSting);
+                return new ValidationResult(false, errorString);
             }
 
             return new ValidationResult(true, null);

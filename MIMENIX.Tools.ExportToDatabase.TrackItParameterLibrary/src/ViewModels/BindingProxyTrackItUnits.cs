@@ -14,14 +14,14 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
       /// </summary>
       public object TrackItUnitData
       {
-         get { return this.GetValue(DataProperty); }
-         set { this.SetValue(DataProperty, value); }
+         get { return this.GetValue(TrackItUnitDataProperty); }
+         set { this.SetValue(TrackItUnitDataProperty, value); }
       }
 
       /// <summary>
       /// Registered under the name "TrackItUnitData", which XAML bindings must use.
       /// </summary>
-      public static readonly DependencyProperty DataProperty =
+      public static readonly DependencyProperty TrackItUnitDataProperty =
          DependencyProperty.Register("TrackItUnitData", typeof (object), typeof (BindingProxyTrackItUnits), new PropertyMetadata(null));
 
       /// <summary>

@@ -144,9 +144,9 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
             {
                 // The new entry is added through the data service first, so the view model wraps
                 // the entity that the service created.
-                var r = ParameterModelDataService.AddParameterNew(Resources.CBOX_ITEM_NewEntry);
+                var newParameter = ParameterModelDataService.AddParameterNew(Resources.CBOX_ITEM_NewEntry);
                 // The new item is appended to the end of the visible list.
-                TrackItParameters.Add(new TrackItParameterViewModel(r));
+                TrackItParameters.Add(new TrackItParameterViewModel(newParameter));
             }
             catch (Exception eX)
             {
@@ -164,7 +164,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
             try
             {
                 // The confirmation text names the application, using its display attribute.
-                MessageBoxRequest r = new MessageBoxRequest
+                MessageBoxRequest request = new MessageBoxRequest
                 {
                     Caption = string.Empty,
                     Text = string.Format(Resources.MSGBOX_TEXT_Reset, p_eApplication.GetAttributeOfEnumValue<DisplayAttribute>().GetName()),
@@ -174,10 +174,10 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
 
                 // The send is synchronous, so the view fills in Result before the check below
                 // runs.
-                Messenger.Default.Send(r, @"ParametersView");
+                Messenger.Default.Send(request, @"ParametersView");
 
                 // Any answer other than Yes leaves the defaults unchanged.
-                if (r.Result == MessageBoxResult.Yes)
+                if (request.Result == MessageBoxResult.Yes)
                 {
                     ParameterModelDataService.ResetDefaults(p_eApplication);
                 }

@@ -442,8 +442,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
             // The file name includes the configured language, so one help file exists per
             // language. Config must be set before Help is used.
             string helpfile = $"Track-it Import Configuration.{Config.Language}.chm";
-            var windowRequest = new HelpRequest(Path.Combine(path, helpfile));
-            Messenger.Default.Send(windowRequest, @"ParametersView");
+            var helpRequest = new HelpRequest(Path.Combine(path, helpfile));
+            Messenger.Default.Send(helpRequest, @"ParametersView");
         }
 
         /// <summary>
