@@ -462,7 +462,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
           {
             // Both measurements and limits are matched by the name taken from
             // OriginalTrackItParameter. The match runs before any "*" is added by
-            // AddAsterixBeforeNonTemplate, so a parameter renamed in an earlier run is no longer
+            // AddAsteriskBeforeNonTemplate, so a parameter renamed in an earlier run is no longer
             // matched here.
             UpdateParameterFromUserEnteredItem(l_oMeasurementsForExport.SelectMany(y => y.Parameters).Where(z => z.ParameterType.Name == l_oConfiguredParameter.OriginalTrackItParameter.Name), l_oConfiguredParameter);
 
@@ -627,7 +627,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
             break;
         }
 
-        AddAsterixBeforeNonTemplate(p_oConfiguredParameter, l_oParameter);
+        AddAsteriskBeforeNonTemplate(p_oConfiguredParameter, l_oParameter);
 
         msro_oLogger.Debug($"Set parameter {p_oConfiguredParameter.OriginalTrackItParameter.Name} = {l_oParameter.Value}");
       }
@@ -643,11 +643,11 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
       var l_oParameters = p_oParameters.ToList();
       if (l_oParameters.Any())
       {
-        foreach (var enumerable in l_oParameters)
+        foreach (var l_oParameter in l_oParameters)
         {
-          enumerable.Value = p_oConfiguredParameter.SelectedPossibleValue.LanguageIndependentValue;
-          msro_oLogger.Debug($"Set parameter {p_oConfiguredParameter.OriginalTrackItParameter.Name} = {enumerable.Value}");
-          AddAsterixBeforeNonTemplate(p_oConfiguredParameter, enumerable);
+          l_oParameter.Value = p_oConfiguredParameter.SelectedPossibleValue.LanguageIndependentValue;
+          msro_oLogger.Debug($"Set parameter {p_oConfiguredParameter.OriginalTrackItParameter.Name} = {l_oParameter.Value}");
+          AddAsteriskBeforeNonTemplate(p_oConfiguredParameter, l_oParameter);
         }
       }
     }
@@ -690,38 +690,38 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
 
       // "<Multiple>" is the display text for values that differ between measurements, so it is
       // never written as a real value.
-      if (!string.IsNullOrWhiteSpace(p_oConfiguredParameter.UserEnteredItem) && p_oConfiguredParameter.UserEnteredItem != "<Multiple>")
+      if (!string.IsNullOrWhiteSpace(p_oConfiguredParameter.UserEnteredItem) && p_oConfiguredParameter.UserEnteredItem != TrackItParameterViewModel.MULTIPLE)
       {
-        string l_sTemp;
+        string l_sStoreString;
 
         switch (p_oConfiguredParameter.OriginalTrackItParameter.ValueType)
         {
           case ParameterValueType.Double:
-            l_sTemp = ConverterUtilities.DoubleDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem, CultureInfo.CurrentUICulture);
+            l_sStoreString = ConverterUtilities.DoubleDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem, CultureInfo.CurrentUICulture);
             break;
           case ParameterValueType.Modality:
-            l_sTemp = ConverterUtilities.ModalityDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem);
+            l_sStoreString = ConverterUtilities.ModalityDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem);
             break;
           case ParameterValueType.FieldSize:
-            l_sTemp = ConverterUtilities.FieldSizeDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem, CultureInfo.CurrentUICulture);
+            l_sStoreString = ConverterUtilities.FieldSizeDisplayStringToStoreString(p_oConfiguredParameter.UserEnteredItem, CultureInfo.CurrentUICulture);
             break;
           default:
-            l_sTemp = p_oConfiguredParameter.UserEnteredItem;
+            l_sStoreString = p_oConfiguredParameter.UserEnteredItem;
             break;
         }
 
         // When the converter returns null for a value it cannot convert, nothing is added and no
         // error is reported.
-        var l_oNewParameter = ConverterBase.CreateParameterFromTrackItPossibleValue(p_oConfiguredParameter.OriginalTrackItParameter.Name, p_oConfiguredParameter.OriginalTrackItParameter.ValueType, p_oConfiguredParameter.OriginalTrackItParameter.TrackItUnit?.UnitSymbol, l_sTemp, p_oConfiguredParameter.OriginalTrackItParameter.Precision);
+        var l_oNewParameter = ConverterBase.CreateParameterFromTrackItPossibleValue(p_oConfiguredParameter.OriginalTrackItParameter.Name, p_oConfiguredParameter.OriginalTrackItParameter.ValueType, p_oConfiguredParameter.OriginalTrackItParameter.TrackItUnit?.UnitSymbol, l_sStoreString, p_oConfiguredParameter.OriginalTrackItParameter.Precision);
         if (l_oNewParameter != null)
         {
-          AddAsterixBeforeNonTemplate(p_oConfiguredParameter, l_oNewParameter);
+          AddAsteriskBeforeNonTemplate(p_oConfiguredParameter, l_oNewParameter);
           p_oParameters.Add(l_oNewParameter);
         }
       }
     }
 
-    private static void AddAsterixBeforeNonTemplate(TrackItParameterViewModel p_oConfiguredParameter, Parameter p_oParameter)
+    private static void AddAsteriskBeforeNonTemplate(TrackItParameterViewModel p_oConfiguredParameter, Parameter p_oParameter)
     {
       if (p_oParameter == null)
       {
