@@ -81,7 +81,7 @@ namespace MIMENIX.Tests
                 Assert.Equal(0, l_oService.Context.TrackItPossibleValues.Count());
 
                 l_oService.TrackitParameters.Single(p => p.Name == "Energy").Name = "Renamed";
-                l_oService.ResertToInitialDatabase();
+                l_oService.ResetToInitialDatabase();
                 l_oService.LoadDatabase();
                 Assert.Contains(l_oService.TrackitParameters, p => p.Name == "Energy");
             }

@@ -132,13 +132,13 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.Model
             Context.SaveChanges();
 
             // Bug in Context.Set(typeof(TrackItPossibleValue)).Local in handling parent parameters, so performance there is no other way than to remove the valued which now are not referenced anymore from the parameter by hand:(
-            ObservableCollection<TrackItPossibleValue> setLocaltrackItPossibleValues = Context.TrackItPossibleValues.Local;
+            ObservableCollection<TrackItPossibleValue> localPossibleValues = Context.TrackItPossibleValues.Local;
             // Values with no parameter id are orphans from the first save; removing them from the
             // Local set marks them deleted.
-            List<TrackItPossibleValue> reomoveValues = setLocaltrackItPossibleValues.ToList().FindAll(delegate (TrackItPossibleValue x) { return x.TrackItParameterId == null; });
-            foreach (TrackItPossibleValue item in reomoveValues)
+            List<TrackItPossibleValue> removeValues = localPossibleValues.ToList().FindAll(delegate (TrackItPossibleValue x) { return x.TrackItParameterId == null; });
+            foreach (TrackItPossibleValue item in removeValues)
             {
-                setLocaltrackItPossibleValues.Remove(item);
+                localPossibleValues.Remove(item);
             }
 
             // The second save deletes the orphans; it needs the first save to have nulled their
@@ -149,7 +149,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.Model
         /// <summary>
         /// Reserts to initial database.
         /// </summary>
-        public override void ResertToInitialDatabase()
+        public override void ResetToInitialDatabase()
         {
             // Clearing the Local collection marks every parameter as deleted in the context, which
             // is disposed right after without saving.

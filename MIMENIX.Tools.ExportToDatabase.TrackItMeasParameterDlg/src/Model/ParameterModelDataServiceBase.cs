@@ -110,7 +110,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.Model
         /// <summary>
         /// Reserts to initial database.
         /// </summary>
-        public abstract void ResertToInitialDatabase();
+        public abstract void ResetToInitialDatabase();
 
         /// <summary>
         /// Determines whether the specified parameter is a template.

@@ -241,7 +241,7 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItMeasParameterDlg.ViewModel
         private void OnCancel()
         {
             ResetToInitialState();
-            ParameterModelDataService.ResertToInitialDatabase();
+            ParameterModelDataService.ResetToInitialDatabase();
             CloseRequested?.Invoke(this, false);
         }
 

@@ -68,110 +68,110 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.ViewModels
 
         /// <summary>
         /// Gets the settings configuring the parameter trigger behavior in TDI for BeamDose.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The  setting for BeamDose application.
         /// </value>
         public TrackItApplicationSetting BeamDose =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 1)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.BeamDose)
                 : null;
 
         /// <summary>
         /// Gets the settings configuring the parameter trigger behavior in TDI for epidSoft.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The  setting for epidSoft application.
         /// </value>
         public TrackItApplicationSetting epidSoft =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 2)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.EpidSoft)
                 : null;
 
         /// <summary>
         /// Gets the settings configuring the parameter trigger behavior in TDI for IsoCheckEpid.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The  setting for IsoCheckEpid application.
         /// </value>
         public TrackItApplicationSetting IsoCheckEpid =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 3)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.IsoCheckEpid)
                 : null;
 
         /// <summary>
         /// Gets the settings configuring the parameter trigger behavior in TDI for MultiCheck.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The setting for MultiCheck application.
         /// </value>
         public TrackItApplicationSetting MultiCheck =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 4)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.MultiCheck)
                 : null;
 
         /// <summary>
         /// Gets the NOMEX.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The setting for NOMEX application.
         /// </value>
         public TrackItApplicationSetting NOMEX =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 5)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.Nomex)
                 : null;
 
         /// <summary>
         /// Gets the PQA soft.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The setting for PQASoft application.
         /// </value>
         public TrackItApplicationSetting PQASoft =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 11)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.PQASoft)
                 : null;
 
         /// <summary>
         /// Gets the MIMENIX analyze.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The setting for BeamScan application.
         /// </value>
         public TrackItApplicationSetting MIMENIXAnalyze =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 6)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.BeamScan)
                 : null;
 
         /// <summary>
         /// Gets the quick check.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The Setting for QuickCheck application.
         /// </value>
         public TrackItApplicationSetting QuickCheck =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 7)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.QuickCheck)
                 : null;
 
         /// <summary>
         /// Gets the (Treatment) verification soft.
-        /// May be Nuell, if there is no setting.
+        /// May be null, if there is no setting.
         /// </summary>
         /// <value>
         /// The Setting for VeriSoft application.
         /// </value>
         public TrackItApplicationSetting VeriSoft =>
             OriginalParameter.TrackItApplicationSettings.Count > 0
-                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == 10)
+                ? OriginalParameter.TrackItApplicationSettings.FirstOrDefault(x => x.ApplicationId == (long)TrackItApplication.VeriSoft)
                 : null;
     }
 }
