@@ -30,10 +30,9 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Views
       /// </summary>
       public ParametersView(Configuration p_oConfiguration)
       {
-         var oLanguage = p_oConfiguration.Language;
          // Language is set before InitializeComponent so bindings in the XAML pick up the
          // configured culture.
-         Language = XmlLanguage.GetLanguage(oLanguage);
+         Language = XmlLanguage.GetLanguage(p_oConfiguration.Language);
 
          // The view model comes from the shared locator and receives the configuration before the
          // XAML is loaded.
@@ -157,8 +156,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Views
             return;
 
          // The view model is resolved from the service locator, not taken from DataContext.
-         var oL = ServiceLocator.Current.GetInstance<ParameterViewModel>();
-         oL.ValidationError(p_oSender, p_oEventArgs);
+         var oViewModel = ServiceLocator.Current.GetInstance<ParameterViewModel>();
+         oViewModel.ValidationError(p_oSender, p_oEventArgs);
       }
 
       private void Button_Close_Click(object p_oSender, RoutedEventArgs p_oEventArgs)

@@ -31,9 +31,8 @@ namespace MIMENIX.Tools.ExportToDatabase.TrackItParameterLibrary.Views
       /// </summary>
       public UnitEditor(IParameterModelDataService p_oParameterModelDataService, Configuration p_oConfiguration)
       {
-         var oLanguage = p_oConfiguration.Language;
          // Language is set before InitializeComponent so the XAML uses the configured culture.
-         Language = XmlLanguage.GetLanguage(oLanguage);
+         Language = XmlLanguage.GetLanguage(p_oConfiguration.Language);
 
          this.InitializeComponent();
          this.Title = Properties.Resources.WINDOW_TITLE_UNITS;
